@@ -1,13 +1,13 @@
 using System;
-using bririlin.unity.ui;
-using bririlin.unity.util;
-using bririlin.unity.m3d4.util3d;
-using bririlin.unity.util;
-using bririlin.unity.datastructure;
+using kairo.unity.ui;
+using kairo.unity.util;
+using kairo.unity.m3d4.util3d;
+using kairo.unity.util;
+using kairo.unity.datastructure;
 using main;
 using surface;
-using bririlin.unity.surface;
-using Cfg = bririlin.common.cfg.Config;
+using kairo.unity.surface;
+using Cfg = kairo.common.cfg.Config;
 
 namespace form
 {
