@@ -1,4 +1,5 @@
 using kairo.unity.ui;
+using kairo.unity.surface;
 using main;
 
 namespace form
@@ -36,6 +37,75 @@ namespace form
 				MyFormBase.SoftLabelTemp1 = AppData.softLabels_[softLabels_[state_][0]];
 				MyFormBase.SoftLabelTemp2 = AppData.softLabels_[softLabels_[state_][1]];
 			}
+		}
+
+		/// <summary>
+		/// Handles the play screen's own touch areas: 17 drags the camera, 30 slides the info panel
+		/// to its next row, 2 goes on to the next award panel once the arrow shows. A touch used
+		/// here runs a single game step (touchSkip_).
+		/// </summary>
+		public override bool OnTouchEvent(TouchEvent e)
+		{
+			int id = e.component.id;
+			if (id == 17)
+			{
+				// The map follows the finger, so the camera moves the other way.
+				MyFormBase.CameraX -= (int)e.dx;
+				MyFormBase.CameraY -= (int)e.dy;
+			}
+			else if (id == 30 && e.type == 5)
+			{
+				// From the last row the panel goes straight back to the first.
+				if (MyFormBase.InfoIndex >= MyFormBase.InfoListMax - 1)
+				{
+					MyFormBase.InfoIndex = 0;
+				}
+				else
+				{
+					MyFormBase.InfoUpDown = 0;
+					MyFormBase.InfoMoveTime = 6;
+				}
+			}
+			else if (id == 2 && e.type == 5 && MyFormBase.AwardNextOn == 1)
+			{
+				// Trophy, roulette, winner; then the next trophy, and after the last one the main screen.
+				if (MyFormBase.AwardPanelMode < 3)
+				{
+					MyFormBase.AwardPanelMode++;
+				}
+				else if (MyFormBase.AwardTorofiIndex < MyFormBase.TorofiName.Length - 1)
+				{
+					MyFormBase.AwardTorofiIndex++;
+					MyFormBase.AwardPanelMode = 1;
+				}
+				else
+				{
+					MyFormBase.MainMode = 0;
+				}
+				MyFormBase.AwardPanelTime = 0;
+				MyFormBase.FormTime = 0;
+			}
+			else
+			{
+				return true;
+			}
+			touchSkip_ = true;
+			return false;
+		}
+
+		/// <summary>
+		/// Soft key 1 opens the yes/no dialog here, outside the update loop, so that the dialog is on
+		/// top before GameForm steps again; _update shows the answer when it closes.
+		/// </summary>
+		public override void SetTouchValue(int type, int value)
+		{
+			if (type == 21)
+			{
+				dialog_ = SubForm.MakeDialog(kairo.unity.util.Language.TranslateText("『はい』か『いいえ』を選んでください", true));
+				Push(dialog_);
+				return;
+			}
+			base.SetTouchValue(type, value);
 		}
 	}
 }

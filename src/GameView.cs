@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using kairo.unity.ui;
 using kairo.unity.surface;
+using main;
 
 namespace surface
 {
@@ -15,6 +16,10 @@ namespace surface
 		private readonly List<TouchComponent> components_ = new List<TouchComponent>();
 		public int width_ = 240;
 		public int height_ = 240;
+		/// <summary>The component that the press being held started on.</summary>
+		private TouchComponent held_;
+		private int lastX_, lastY_;
+		private bool moved_;
 
 		public static GameView GetInstance()
 		{
@@ -47,7 +52,77 @@ namespace surface
 
 		public bool CheckFirstTouch(int id)
 		{
-			return false;
+			return held_ != null && held_.id == id;
+		}
+
+		/// <summary>A press: the newest component under it is held and gets the events of this touch.</summary>
+		public void Press(int x, int y)
+		{
+			held_ = components_.FindLast(c => x >= c.paintX && y >= c.paintY && x < c.paintX + c.width && y < c.paintY + c.height);
+			lastX_ = x;
+			lastY_ = y;
+			moved_ = false;
+			if (held_ != null)
+			{
+				Send(0, x, y, 0, 0);
+			}
+		}
+
+		public void Move(int x, int y)
+		{
+			if (held_ != null)
+			{
+				moved_ = true;
+				Send(8, x, y, x - lastX_, y - lastY_);
+				lastX_ = x;
+				lastY_ = y;
+			}
+		}
+
+		/// <summary>A release; one that did not move is also a click.</summary>
+		public void Release()
+		{
+			if (held_ != null)
+			{
+				Send(1, lastX_, lastY_, 0, 0);
+				if (!moved_)
+				{
+					Click(held_, lastX_, lastY_);
+				}
+				held_ = null;
+			}
+		}
+
+		/// <summary>A tap on a soft label: a click on a component of id 0 whose value is the label's key code.</summary>
+		public void SoftKey(int value)
+		{
+			Click(new TouchComponent { value = value }, 0, 0);
+		}
+
+		private void Send(int type, int x, int y, int dx, int dy)
+		{
+			FormManager.GetInstance().GetTopForm().OnTouchEvent(new TouchEvent { component = held_, type = type, x = x, y = y, dx = dx, dy = dy });
+		}
+
+		/// <summary>
+		/// A click that the form leaves unhandled sets the component's value, or clicks select
+		/// when that index is already chosen, so that a second tap confirms.
+		/// </summary>
+		private void Click(TouchComponent component, int x, int y)
+		{
+			MyFormBase form = FormManager.GetInstance().GetTopForm();
+			if (form.OnTouchEvent(new TouchEvent { component = component, type = 5, x = x, y = y }))
+			{
+				int index = component.value & 0xffff;
+				if (form.GetTouchValue(component.value, index) == index)
+				{
+					Canvas.GetInstance().KeyClick(1 << 20);
+				}
+				else
+				{
+					form.SetTouchValue(component.value, index);
+				}
+			}
 		}
 
 		/// <summary>This frame's component of that id and value, the newest first.</summary>

@@ -199,8 +199,14 @@ namespace main
 			return -1;
 		}
 
+		/// <summary>Kind 0x10000, or kind 0 with a value above 0, is a key code: that key is clicked.</summary>
 		public virtual void SetTouchValue(int type, int value)
 		{
+			int kind = type & unchecked((int)0xffff0000);
+			if (kind == 0x10000 || (kind == 0 && value > 0))
+			{
+				Canvas.GetInstance().KeyClick(1 << value);
+			}
 		}
 
 		/// <summary>Returns true when the event was not handled.</summary>
@@ -259,9 +265,10 @@ namespace main
 				MessageText[live] = null;
 				MessageIcon[live] = 0;
 			}
-			if (InfoMoveTime > 0)
+			// The info panel moves to the next row when its slide runs out.
+			if (InfoMoveTime > 0 && --InfoMoveTime == 0)
 			{
-				InfoMoveTime--;
+				InfoIndex += InfoUpDown == 0 ? 1 : -1;
 			}
 			// The digits rest once the last one has read the end of its bounce profile: 8 entries
 			// and a lag of 2 for the studio digits, 10 and 2 for the development values.

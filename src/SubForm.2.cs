@@ -1,7 +1,9 @@
 using kairo.unity.ui;
+using kairo.unity.util;
 using kairo.unity.m3d4.util3d;
 using java.util;
 using main;
+using surface;
 
 namespace form
 {
@@ -29,10 +31,33 @@ namespace form
 		{
 		}
 
-		/// <summary>A yes/no dialog with the text.</summary>
+		/// <summary>A yes/no dialog with the text; it opens on yes.</summary>
 		public static SubForm MakeDialog(string text)
 		{
+			MyFormBase.YesNoX = 0;
 			return new SubForm(1) { text_ = text };
+		}
+
+		public override bool Update()
+		{
+			base.Update();
+			if (type_ == 1)
+			{
+				if (canvas_.CheckKeyState(1 << 16))
+				{
+					MyFormBase.YesNoX = 0;
+				}
+				else if (canvas_.CheckKeyState(1 << 18))
+				{
+					MyFormBase.YesNoX = 1;
+				}
+				else if (canvas_.CheckKeyState(1 << 20))
+				{
+					result_ = MyFormBase.YesNoX;
+					return false;
+				}
+			}
+			return true;
 		}
 
 		public override void Draw(Graphics g)
@@ -40,6 +65,25 @@ namespace form
 			if (type_ == 9)
 			{
 				_draw9(g);
+			}
+			else if (type_ == 1)
+			{
+				MyFormBase.DrawWindow(g, 200, 80, 0, "");
+				g.SetColor(0, 0, 60);
+				g.DrawString(text_, 120, 104, 2);
+				string[] answers = { Language.TranslateText("はい", true), Language.TranslateText("いいえ", true) };
+				for (int i = 0; i < 2; i++)
+				{
+					// The answers are touch values 0xd0000 | 0 and | 1, which SetTouchValue puts in YesNoX.
+					GameView.AddTouch(g, 5, 50 + 80 * i, 124, 60, 20, 0xd0000 | i);
+					if (MyFormBase.YesNoX == i)
+					{
+						g.SetColor(156, 216, 255);
+						g.FillRect(50 + 80 * i, 124, 60, 20);
+					}
+					g.SetColor(0, 0, 60);
+					g.DrawString(answers[i], 80 + 80 * i, 128, 2);
+				}
 			}
 		}
 

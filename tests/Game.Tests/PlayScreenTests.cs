@@ -112,11 +112,8 @@ namespace Game.Tests
 		[Fact]
 		public void DrawBringsTheScaleBackIntoRangeAndToStringNamesTheState()
 		{
-			AppData app = AppData.GetInstance();
-			app.saveFolder_ = System.IO.Path.GetTempFileName() + ".none";
-			app.Start();
+			AppData app = InGame.Start();
 			FormManager manager = FormManager.GetInstance();
-			manager.Update();
 			Assert.Equal("GameForm:0 MF=0 DC=66000", app.frmGame_.ToString());
 			GameForm.scale_ = 500;
 			manager.DrawAllForms();

@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using kairo.unity.ui;
@@ -43,8 +42,8 @@ namespace Game.Tests
 		[Fact]
 		public void SaveGivesBackTheGameStateAndTheSaveData()
 		{
-			AppData app = AppData.GetInstance();
-			app.saveFolder_ = Path.Combine(Path.GetTempPath(), "game-test-" + Path.GetRandomFileName());
+			AppData app = InGame.Start();
+			app.saveFolder_ = Play.NewFolder();
 			MyFormBase.TimeDay = 77;
 			MyFormBase.StudioName = "星組";
 			MyFormBase.SyusiList[3][1][0] = 9;
