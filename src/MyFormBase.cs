@@ -237,9 +237,14 @@ namespace main
 			return view_.GetGameHeight();
 		}
 
-		/// <summary>One game step: the clock, the message slots, the info slide and the bounces.</summary>
+		/// <summary>One game step: the menu key, the clock, the message slots, the info slide and the bounces.</summary>
 		public void MainProcess(int frameCount)
 		{
+			// Keys are read on the first step of a frame only; soft key 2 opens the menu.
+			if (frameCount == 0 && Canvas.GetInstance().CheckKeyState(1 << 22))
+			{
+				ModeMenu = 1;
+			}
 			if (++TimeHour >= TimeDayWidth)
 			{
 				TimeHour = 0;

@@ -1,5 +1,8 @@
+using System;
+using System.Linq;
 using kairo.unity.ui;
 using kairo.unity.util;
+using kairo.unity.platform;
 using kairo.unity.m3d4.util3d;
 using java.util;
 using main;
@@ -26,6 +29,10 @@ namespace form
 
 		/// <summary>The dialog's text.</summary>
 		private string text_;
+		/// <summary>The menu's items; select opens the high score (91), the net ranking (100) or the keyboard for a name.</summary>
+		private static readonly string[] menu_ = { "ハイスコア", "Netランキング", "スタジオ名", "好きなアニメ", "作品名", "新主人公名" };
+		/// <summary>The menu row that the open screen was chosen from.</summary>
+		private int menuY_;
 
 		public SubForm(int type) : base(type)
 		{
@@ -56,13 +63,97 @@ namespace form
 					result_ = MyFormBase.YesNoX;
 					return false;
 				}
+				return true;
+			}
+			// Keys wait while the keyboard is open.
+			if (MyFormBase.PanelMode != 0)
+			{
+				return true;
+			}
+			if (MyFormBase.ModeForm == 91 && (canvas_.CheckKeyState(1 << 16) || canvas_.CheckKeyState(1 << 18)))
+			{
+				MyFormBase.StatusX = 1 - MyFormBase.StatusX;
+			}
+			else if (MyFormBase.ModeForm == 0 && MyFormBase.ModeMenu != 0)
+			{
+				UpdateMenu();
+			}
+			// Soft key 2 goes back one level.
+			if (canvas_.CheckKeyState(1 << 22))
+			{
+				if (MyFormBase.ModeForm == 0)
+				{
+					MyFormBase.ModeMenu = 0;
+				}
+				else
+				{
+					MyFormBase.ModeForm = 0;
+					MyFormBase.StatusY = menuY_;
+				}
+			}
+			if (MyFormBase.ModeForm == 0 && MyFormBase.ModeMenu == 0)
+			{
+				apdat_.frmGame_.autoSave_ = true;
+				return false;
 			}
 			return true;
 		}
 
+		private void UpdateMenu()
+		{
+			if (canvas_.CheckKeyState(1 << 17))
+			{
+				MyFormBase.StatusY = AppData.Clamp(MyFormBase.StatusY - 1, 0, menu_.Length - 1);
+			}
+			else if (canvas_.CheckKeyState(1 << 19))
+			{
+				MyFormBase.StatusY = AppData.Clamp(MyFormBase.StatusY + 1, 0, menu_.Length - 1);
+			}
+			else if (canvas_.CheckKeyState(1 << 20))
+			{
+				menuY_ = MyFormBase.StatusY;
+				switch (menuY_)
+				{
+					case 0:
+						MyFormBase.ModeForm = 91;
+						MyFormBase.StatusX = 0;
+						break;
+					case 1:
+						MyFormBase.ModeForm = 100;
+						MyFormBase.NetPage = 0;
+						MyFormBase.StatusX = 0;
+						MyFormBase.StatusY = 0;
+						break;
+					case 2:
+						OpenKeyboard(MyFormBase.StudioName, OnStudioNameEntered);
+						break;
+					case 3:
+						OpenKeyboard(MyFormBase.StudioLoveAnime, OnStudioLoveAnimeEntered);
+						break;
+					case 4:
+						OpenKeyboard(MyFormBase.WorkName[MyFormBase.WorkIndex], OnWorkNameEntered);
+						break;
+					case 5:
+						OpenKeyboard(MyFormBase.NewHeroName, OnNewHeroNameEntered);
+						break;
+				}
+			}
+		}
+
+		/// <summary>Opens the device keyboard for the chosen item's name; the callback closes the panel.</summary>
+		private void OpenKeyboard(string text, Action<string> done)
+		{
+			MyFormBase.PanelMode = 1;
+			SoftwareKeyboard.Open(MyFormBase.LT(menu_[menuY_]), text, done);
+		}
+
 		public override void Draw(Graphics g)
 		{
-			if (type_ == 9)
+			if (type_ == 9 && MyFormBase.ModeMenu != 0 && MyFormBase.ModeForm == 0)
+			{
+				DrawMenu(g, menu_.Select(item => MyFormBase.LT(item)).ToArray(), 40, 40, 160, MyFormBase.StatusY);
+			}
+			else if (type_ == 9)
 			{
 				_draw9(g);
 			}

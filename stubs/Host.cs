@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using kairo.unity.ui;
+using kairo.unity.platform;
 using main;
 using surface;
 
@@ -58,6 +59,12 @@ public static class Host
 					break;
 				case "soft":
 					touches_.Add(() => view.SoftKey(20 + int.Parse(arg)));
+					break;
+				case "text":
+					SoftwareKeyboard.Answer(arg);
+					break;
+				case "cancel":
+					SoftwareKeyboard.Answer(null);
 					break;
 				case "screen":
 					foreach (string drawn in Graphics.Screen)

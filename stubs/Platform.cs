@@ -1,4 +1,5 @@
-// Stand-in for the device: the application (screen orientation), the game pad and the sound player.
+// Stand-in for the device: the application (screen orientation), the game pad, the device keyboard
+// for text input, and the sound player.
 using System;
 
 namespace kairo.unity.platform
@@ -23,6 +24,28 @@ namespace kairo.unity.platform
 		public int GetMode()
 		{
 			return mode_;
+		}
+	}
+
+	/// <summary>The device keyboard: the host answers it with the typed text, or null for cancel.</summary>
+	public static class SoftwareKeyboard
+	{
+		private static Action<string> done_;
+
+		public static void Open(string title, string text, Action<string> done)
+		{
+			done_ = done;
+			Console.WriteLine("keyboard \"" + title + "\" \"" + text + "\"");
+		}
+
+		public static void Answer(string text)
+		{
+			Action<string> done = done_;
+			done_ = null;
+			if (done != null)
+			{
+				done(text);
+			}
 		}
 	}
 }

@@ -14,12 +14,18 @@ namespace Game.Tests
 		/// <summary>Starts the program as the README does, on a fresh save folder holding the given state, and types the commands.</summary>
 		public static string Run(object save, params string[] commands)
 		{
+			return RunIn(Folder(save), commands);
+		}
+
+		/// <summary>A fresh save folder holding the given state.</summary>
+		public static string Folder(object save)
+		{
 			string folder = NewFolder();
 			if (save != null)
 			{
 				File.WriteAllText(Path.Combine(folder, "save.json"), JsonSerializer.Serialize(save));
 			}
-			return RunIn(folder, commands);
+			return folder;
 		}
 
 		/// <summary>Run, cut into the screens that the screen commands printed.</summary>
