@@ -7,6 +7,7 @@ using kairo.unity.m3d4.util3d;
 using java.util;
 using main;
 using surface;
+using ranking;
 
 namespace form
 {
@@ -33,6 +34,8 @@ namespace form
 		private static readonly string[] menu_ = { "ハイスコア", "Netランキング", "スタジオ名", "好きなアニメ", "作品名", "新主人公名" };
 		/// <summary>The menu row that the open screen was chosen from.</summary>
 		private int menuY_;
+		/// <summary>The pending ranking request: NetTime is set until it is answered, on the next step.</summary>
+		private Action request_;
 
 		public SubForm(int type) : base(type)
 		{
@@ -70,7 +73,17 @@ namespace form
 			{
 				return true;
 			}
-			if (MyFormBase.ModeForm == 91 && (canvas_.CheckKeyState(1 << 16) || canvas_.CheckKeyState(1 << 18)))
+			if (MyFormBase.NetTime != 0)
+			{
+				request_();
+				MyFormBase.NetTime = 0;
+				return true;
+			}
+			if (MyFormBase.ModeForm == 100)
+			{
+				UpdateNet();
+			}
+			else if (MyFormBase.ModeForm == 91 && (canvas_.CheckKeyState(1 << 16) || canvas_.CheckKeyState(1 << 18)))
 			{
 				MyFormBase.StatusX = 1 - MyFormBase.StatusX;
 			}
@@ -84,6 +97,12 @@ namespace form
 				if (MyFormBase.ModeForm == 0)
 				{
 					MyFormBase.ModeMenu = 0;
+				}
+				else if (MyFormBase.ModeForm == 100 && MyFormBase.NetPage != 0)
+				{
+					// Pages 1 and 3 go back to page 0 with their choice lit, page 2 to the period choice.
+					MyFormBase.StatusY = MyFormBase.NetPage == 2 ? MyFormBase.NetMode : MyFormBase.NetPage == 1 ? 1 : 0;
+					MyFormBase.NetPage = MyFormBase.NetPage == 2 ? 1 : 0;
 				}
 				else
 				{
@@ -138,6 +157,104 @@ namespace form
 						break;
 				}
 			}
+		}
+
+		/// <summary>
+		/// The net ranking's keys. Page 0: left/right the record, up/down the choice, select shows
+		/// my ranks (page 3) or the period choice (page 1). Page 1: up/down the period, select its
+		/// list (page 2). Page 2: up/down turn the list's pages.
+		/// </summary>
+		private void UpdateNet()
+		{
+			bool up = canvas_.CheckKeyState(1 << 17);
+			bool down = canvas_.CheckKeyState(1 << 19);
+			bool select = canvas_.CheckKeyState(1 << 20);
+			if (MyFormBase.NetPage == 0)
+			{
+				if (canvas_.CheckKeyState(1 << 16) || canvas_.CheckKeyState(1 << 18))
+				{
+					MyFormBase.StatusX = 1 - MyFormBase.StatusX;
+				}
+				if (up || down)
+				{
+					MyFormBase.StatusY = down ? 1 : 0;
+				}
+				else if (select && MyFormBase.StatusY == 0)
+				{
+					Ask(3, AskRanks);
+				}
+				else if (select)
+				{
+					MyFormBase.NetPage = 1;
+					MyFormBase.StatusY = MyFormBase.NetMode;
+				}
+			}
+			else if (MyFormBase.NetPage == 1)
+			{
+				if (up || down)
+				{
+					MyFormBase.NetMode = AppData.Clamp(MyFormBase.NetMode + (down ? 1 : -1), 0, 3);
+					MyFormBase.StatusY = MyFormBase.NetMode;
+				}
+				else if (select)
+				{
+					AskList(0);
+				}
+			}
+			else if (MyFormBase.NetPage == 2)
+			{
+				if (up && MyFormBase.NetPageNow > 0)
+				{
+					AskList(MyFormBase.NetPageNow - 1);
+				}
+				else if (down && MyFormBase.NetPageNext >= 0)
+				{
+					AskList(MyFormBase.NetPageNext);
+				}
+			}
+		}
+
+		/// <summary>Sends a request; its answer comes on the next step and shows the page.</summary>
+		private void Ask(int page, Action answer)
+		{
+			MyFormBase.NetTime = 1;
+			request_ = () =>
+			{
+				answer();
+				MyFormBase.NetPage = page;
+			};
+		}
+
+		/// <summary>Registers the record if it is not yet, then fills NetListKazu with its rank in each period.</summary>
+		private void AskRanks()
+		{
+			RankingServer server = new RankingServer(apdat_.saveFolder_);
+			int kind = MyFormBase.StatusX;
+			if (MyFormBase.KirokuTouroku[kind] == 0 && MyFormBase.KirokuSuzi[kind] > 0)
+			{
+				server.Register(kind, MyFormBase.KirokuName[kind], MyFormBase.KirokuSuzi[kind]);
+				MyFormBase.KirokuTouroku[kind] = 1;
+			}
+			for (int period = 0; period < 4; period++)
+			{
+				MyFormBase.NetListKazu[period] = MyFormBase.LT("<0>位", server.Rank(kind, MyFormBase.KirokuSuzi[kind], period));
+			}
+		}
+
+		/// <summary>Asks for a page of the period's list: six names and counts, and the next page (-1 on the last).</summary>
+		private void AskList(int page)
+		{
+			Ask(2, () =>
+			{
+				Record[] rows = new RankingServer(apdat_.saveFolder_).Page(MyFormBase.StatusX, MyFormBase.NetMode, page, MyFormBase.NetListName.Length, out bool last);
+				for (int i = 0; i < MyFormBase.NetListName.Length; i++)
+				{
+					MyFormBase.NetListName[i] = i < rows.Length ? rows[i].name : "";
+					MyFormBase.NetListKazu[i] = i < rows.Length ? MyFormBase.Unit(rows[i].score, true) : "";
+				}
+				MyFormBase.NetPageNow = page;
+				MyFormBase.NetPageNext = last ? -1 : page + 1;
+			});
 		}
 
 		/// <summary>Opens the device keyboard for the chosen item's name; the callback closes the panel.</summary>
