@@ -29,7 +29,7 @@ namespace surface
 		/// <summary>Registers a component of w x h at x, y from the graphics' origin.</summary>
 		public static void AddTouch(Graphics g, int id, int x, int y, int w, int h, int value, TouchOption option = null)
 		{
-			GetInstance().components_.Add(new TouchComponent { id = id, value = value, paintX = x + g.GetOriginX(), paintY = y + g.GetOriginY(), width = w, height = h, option = option });
+			GetInstance().components_.Add(new TouchComponent { id = id, value = value, paintX = x + g.GetOriginX(), paintY = y + g.GetOriginY(), width = w, height = h });
 		}
 
 		/// <summary>Registers a component the size of one frame of the sprite sheet.</summary>
@@ -131,10 +131,10 @@ namespace surface
 			return components_.FindLast(c => c.id == id && c.value == value);
 		}
 
-		/// <summary>A mark that moves from x, y in the direction dir; its speed is set on the returned effect.</summary>
+		/// <summary>A mark that moves off the component in the direction dir; the caller sets its speed. No renderer draws it here.</summary>
 		public TouchEffect AddEffect(int type, int x, int y, int dir, TouchComponent component)
 		{
-			return new TouchEffect { type_ = type, x_ = x, y_ = y, dir_ = dir };
+			return new TouchEffect();
 		}
 
 		public int GetGameWidth()

@@ -321,11 +321,9 @@ namespace kairo.unity.ui
 
 	public class Matrix
 	{
-		public float sx_, sy_, cx_, cy_;
-
 		public static Matrix Scale(float sx, float sy, float cx, float cy)
 		{
-			return new Matrix { sx_ = sx, sy_ = sy, cx_ = cx, cy_ = cy };
+			return new Matrix();
 		}
 	}
 
@@ -402,33 +400,28 @@ namespace kairo.unity.surface
 		public int id, value;
 		/// <summary>The component's area on the screen.</summary>
 		public int paintX, paintY, width, height;
-		public TouchOption option;
 	}
 
 	public class TouchEffect
 	{
-		public int type_, x_, y_, dir_;
 		public float vx_;
 	}
 
+	/// <summary>How a component takes touches; the surface here hands every component every event.</summary>
 	public class TouchOption
 	{
-		public bool drag_;
-		public int flag_;
-
 		public static TouchOption Drag(int x, int y)
 		{
-			return new TouchOption { drag_ = true };
+			return new TouchOption();
 		}
 
 		public static TouchOption Create(int flag)
 		{
-			return new TouchOption { flag_ = flag };
+			return new TouchOption();
 		}
 
 		public TouchOption Flag(int flag)
 		{
-			flag_ |= flag;
 			return this;
 		}
 	}

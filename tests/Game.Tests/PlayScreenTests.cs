@@ -89,15 +89,15 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void MessageAppearsAfterItsFirstTickAndLeavesWhenItRunsOut()
+		public void MessagesShowAfterATickAndOneThatRunsOutLeavesTheNextMovingUp()
 		{
-			var save = new { MessageTime = new[] { 2, 30, 0, 0 }, MessageMaxTime = new[] { 1, 30, 0, 0 }, MessageText = new[] { "一", "二", null, null } };
-			string first = Play.Run(save, "frame 1", "screen");
-			Assert.DoesNotContain("DrawString \"一\"", first);
-			Assert.DoesNotContain("DrawString \"二\"", first);
-			string later = Play.Run(save, "frame 2", "screen");
-			Assert.DoesNotContain("DrawString \"一\"", later);
-			Assert.Contains("DrawString \"二\" 10,", later);
+			var save = new { MessageTime = new[] { 3, 30, 0, 0 }, MessageMaxTime = new[] { 3, 30, 0, 0 }, MessageText = new[] { "一", "二", null, null } };
+			string[] screens = Play.Screens(save, "frame 1", "screen", "frame 2", "screen");
+			// Slot 0's last ticks slide every row up.
+			Assert.Contains("DrawString \"一\" 10,13", screens[0]);
+			Assert.Contains("DrawString \"二\" 10,34", screens[0]);
+			Assert.DoesNotContain("\"一\"", screens[1]);
+			Assert.Contains("DrawString \"二\" 10,32", screens[1]);
 		}
 
 		[Fact]
