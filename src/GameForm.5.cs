@@ -40,14 +40,19 @@ namespace form
 		}
 
 		/// <summary>
-		/// Handles the play screen's own touch areas: 17 drags the camera, 30 slides the info panel
+		/// Handles the play screen's own touch areas: 17 drags the camera and a pinch on it zooms, 30 slides the info panel
 		/// to its next row, 2 goes on to the next award panel once the arrow shows. A touch used
 		/// here runs a single game step (touchSkip_).
 		/// </summary>
 		public override bool OnTouchEvent(TouchEvent e)
 		{
 			int id = e.component.id;
-			if (id == 17)
+			if (id == 17 && e.type == 12)
+			{
+				// Draw keeps the scale between GetScaleMin and GetScaleMax + PINCH_SACLE_PADDING.
+				SetScale((int)(scale_ * e.scale));
+			}
+			else if (id == 17)
 			{
 				// The map follows the finger, so the camera moves the other way.
 				MyFormBase.CameraX -= (int)e.dx;

@@ -58,7 +58,7 @@ namespace surface
 		/// <summary>A press: the newest component under it is held and gets the events of this touch.</summary>
 		public void Press(int x, int y)
 		{
-			held_ = components_.FindLast(c => x >= c.paintX && y >= c.paintY && x < c.paintX + c.width && y < c.paintY + c.height);
+			held_ = Find(x, y);
 			lastX_ = x;
 			lastY_ = y;
 			moved_ = false;
@@ -66,6 +66,22 @@ namespace surface
 			{
 				Send(0, x, y, 0, 0);
 			}
+		}
+
+		/// <summary>A pinch over x, y: the component under it gets a pinch event of that scale.</summary>
+		public void Pinch(int x, int y, float scale)
+		{
+			TouchComponent component = Find(x, y);
+			if (component != null)
+			{
+				FormManager.GetInstance().GetTopForm().OnTouchEvent(new TouchEvent { component = component, type = 12, x = x, y = y, scale = scale });
+			}
+		}
+
+		/// <summary>The newest component under x, y.</summary>
+		private TouchComponent Find(int x, int y)
+		{
+			return components_.FindLast(c => x >= c.paintX && y >= c.paintY && x < c.paintX + c.width && y < c.paintY + c.height);
 		}
 
 		public void Move(int x, int y)

@@ -275,6 +275,11 @@ namespace main
 			{
 				InfoIndex += InfoUpDown == 0 ? 1 : -1;
 			}
+			// The info pop-up rises while it is shown.
+			if (InfoPopTime > 0)
+			{
+				InfoPopTime++;
+			}
 			// The digits rest once the last one has read the end of its bounce profile: 8 entries
 			// and a lag of 2 for the studio digits, 10 and 2 for the development values.
 			StudioMovePoint = Bounce(StudioMovePoint, 8 + 2);

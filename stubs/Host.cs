@@ -52,6 +52,10 @@ public static class Host
 					touches_.Add(() => view.Press(X(arg), Y(arg)));
 					touches_.Add(view.Release);
 					break;
+				case "pinch":
+					// X Y PERCENT: the engine's pinch gesture over X, Y.
+					touches_.Add(() => view.Pinch(X(arg), Y(arg), int.Parse(arg.Split(' ')[2]) / 100f));
+					break;
 				case "key":
 					// A key name, or a key code: the bit position of the key.
 					int key = Array.IndexOf(keys_, arg);

@@ -393,6 +393,8 @@ namespace kairo.unity.surface
 		public int type;
 		public int x, y;
 		public float dx, dy;
+		/// <summary>A pinch's scale: 1 keeps the size.</summary>
+		public float scale;
 	}
 
 	public class TouchComponent

@@ -1,6 +1,3 @@
-using form;
-using kairo.unity.ui;
-using main;
 using Xunit;
 
 namespace Game.Tests
@@ -110,18 +107,13 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void DrawBringsTheScaleBackIntoRangeAndToStringNamesTheState()
+		public void InfoPopUpRisesThreePixelsAStepUpToTwentyOne()
 		{
-			AppData app = InGame.Start();
-			FormManager manager = FormManager.GetInstance();
-			Assert.Equal("GameForm:0 MF=0 DC=66000", app.frmGame_.ToString());
-			GameForm.scale_ = 500;
-			manager.DrawAllForms();
-			Assert.Equal(160, GameForm.scale_);
-			GameForm.scale_ = 10;
-			manager.DrawAllForms();
-			Assert.Equal(60, GameForm.scale_);
-			manager.FinishAll();
+			string[] screens = Play.Screens(new { InfoPopTime = 1, InfoPopText = "人気上昇" }, "frame 1", "screen", "frame 4", "screen", "frame 1", "screen", "frame 3", "screen");
+			Assert.Contains("DrawImage imgInterface20 176,189 [0,0 62x21]", screens[0]);
+			Assert.Contains("DrawImage imgInterface20 176,177 [0,0 62x21]", screens[1]);
+			Assert.Contains("DrawImage imgInterface20 176,174 [0,0 62x21]", screens[2]);
+			Assert.Contains("DrawImage imgInterface20 176,174 [0,0 62x21]", screens[3]);
 		}
 	}
 }

@@ -57,6 +57,7 @@ namespace Game.Tests
 			app.save_.ints[1] = 0;
 			app.Start();
 			FormManager.GetInstance().Update();
+			Assert.Equal("GameForm:0 MF=0 DC=66000", app.frmGame_.ToString());
 			FormManager.GetInstance().FinishAll();
 			Assert.Equal(77, MyFormBase.TimeDay);
 			Assert.Equal("星組", MyFormBase.StudioName);

@@ -19,6 +19,15 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void PinchZoomsTheMapWithinSixtyToOneHundredSixtyPercent()
+		{
+			string[] screens = Play.Screens(null, "frame 1", "pinch 120 120 150", "frame 1", "screen", "pinch 120 120 300", "frame 1", "screen", "pinch 120 120 10", "frame 1", "screen");
+			Assert.Contains("401x401: DrawScaledImage resOther0 0,0 720x720", screens[0]);
+			Assert.Contains("401x401: DrawScaledImage resOther0 0,0 768x768", screens[1]);
+			Assert.Contains("401x401: DrawScaledImage resOther0 0,0 288x288", screens[2]);
+		}
+
+		[Fact]
 		public void InfoBarTapSlidesToTheNextRowAndFromTheLastBackToTheFirst()
 		{
 			var save = new { InfoListMax = 2, InfoMode = new[] { 0, 3, 0, 0, 0, 0, 0, 0 } };
