@@ -72,7 +72,7 @@ namespace main
 			MyFormBase.imgEvent = Blanks("imgEvent", 1, 240, 240);
 			MyFormBase.imgButai = Blanks("imgButai", 4, 64, 64);
 			resOther_.img = Blanks("resOther", 8, 480, 480);
-			resCom_.seb = new Seb[] { new Seb(8, 12) };
+			resCom_.seb = new Seb[] { new Seb(Blank("resCom0", 32, 12), 8, 12) };
 			LoadGame();
 			frmGame_ = new GameForm();
 			FormManager.GetInstance().Push(frmGame_);

@@ -32,9 +32,10 @@ namespace surface
 			GetInstance().components_.Add(new TouchComponent { id = id, value = value, paintX = x + g.GetOriginX(), paintY = y + g.GetOriginY(), width = w, height = h });
 		}
 
-		/// <summary>Registers a component the size of one frame of the sprite sheet.</summary>
+		/// <summary>Draws the frame of the sprite sheet and registers a component of its size.</summary>
 		public static void AddTouch(Graphics g, int id, int x, int y, Seb seb, int frame, int value)
 		{
+			g.DrawImage(seb.image_, x, y, frame * seb.frameWidth_, 0, seb.frameWidth_, seb.frameHeight_);
 			AddTouch(g, id, x, y, seb.frameWidth_, seb.frameHeight_, value);
 		}
 

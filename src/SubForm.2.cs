@@ -270,6 +270,10 @@ namespace form
 			{
 				DrawMenu(g, menu_.Select(item => MyFormBase.LT(item)).ToArray(), 40, 40, 160, MyFormBase.StatusY);
 			}
+			else if (type_ == 9 && (MyFormBase.ModeForm == 1 || MyFormBase.ModeForm == 48 || MyFormBase.ModeForm == 56))
+			{
+				DrawPages(g);
+			}
 			else if (type_ == 9)
 			{
 				_draw9(g);
@@ -291,6 +295,33 @@ namespace form
 					}
 					g.SetColor(0, 0, 60);
 					g.DrawString(answers[i], 80 + 80 * i, 128, 2);
+				}
+			}
+		}
+
+		/// <summary>
+		/// The page of modes 48 (heroes, 8 a page), 56 (faces, or bodies when FormPageNow is set, 18 a
+		/// page) and 1 (three tabs), with the arrows and tabs that OnTouchEvent turns it with.
+		/// </summary>
+		private void DrawPages(Graphics g)
+		{
+			int mode = MyFormBase.ModeForm;
+			int pages = mode == 1 ? 3 : mode == 48 ? (MyFormBase.HeroMax - 1) / 8 + 1 : ((MyFormBase.FormPageNow == 0 ? MyFormBase.DDHeroFaceMax : MyFormBase.DDHeroBodyMax) - 1) / 18 + 1;
+			MyFormBase.DrawWindow(g, 200, 170, 0, (MyFormBase.FormX + 1) + "/" + pages);
+			int id = mode == 1 ? 18 : 1;
+			GameView.AddTouch(g, id, 30 - MyFormBase.KeyAnimeT / 4 % 3, 43, apdat_.resCom_.seb[0], 3, 16);
+			GameView.AddTouch(g, id, 210 + MyFormBase.KeyAnimeT / 4 % 3, 43, apdat_.resCom_.seb[0], 1, 18);
+			for (int tab = 0; mode == 1 && tab < 3; tab++)
+			{
+				GameView.AddTouch(g, 3, 20 + 67 * tab, 56, 66, 16, 0x50000 | tab);
+				if (tab == MyFormBase.FormX)
+				{
+					g.SetColor(156, 216, 255);
+					g.FillRect(20 + 67 * tab, 56, 66, 16);
+				}
+				else
+				{
+					MyFormBase.DrawBox(g, 20 + 67 * tab, 56, 86 + 67 * tab, 72);
 				}
 			}
 		}

@@ -337,13 +337,15 @@ namespace kairo.unity.ui
 		}
 	}
 
-	/// <summary>A sprite sheet: only its frame size is known here.</summary>
+	/// <summary>A sprite sheet: a blank image of the sheet, its frames in a row, and the frame size.</summary>
 	public class Seb
 	{
+		public Image image_;
 		public int frameWidth_, frameHeight_;
 
-		public Seb(int frameWidth, int frameHeight)
+		public Seb(Image image, int frameWidth, int frameHeight)
 		{
+			image_ = image;
 			frameWidth_ = frameWidth;
 			frameHeight_ = frameHeight;
 		}

@@ -23,11 +23,12 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void HighScoreShowsEachRecordAndTheRightArrowSwitches()
+		public void HighScoreShowsEachRecordAndItsArrowAndTheRightArrowSwitches()
 		{
 			var save = new { KirokuName = new[] { "星の子", "" }, KirokuSuzi = new[] { 12345, 0 } };
 			string[] screens = Play.Screens(save, openMenu_.Concat(new[] { "key select", "frame 1", "screen", "tap 214 48", "frame 1", "screen" }).ToArray());
 			Assert.Contains("DrawString \"ハイスコア 1/2\"", screens[0]);
+			Assert.Contains("DrawImage resCom0 211,43 [8,0 8x12]", screens[0]);
 			Assert.Contains("DrawString \"星の子\" 120,166", screens[0]);
 			Assert.Contains("DrawString \"12,345人\" 190,184", screens[0]);
 			Assert.Contains("DrawString \"ハイスコア 2/2\"", screens[1]);

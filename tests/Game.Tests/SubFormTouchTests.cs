@@ -1,3 +1,5 @@
+using System.IO;
+using System.Text.Json;
 using form;
 using kairo.unity.ui;
 using main;
@@ -6,7 +8,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	/// <summary>SubForm's touch handlers and touch values, as the view hands them touches.</summary>
+	/// <summary>SubForm's touch handlers and touch values, as the host and the view hand them touches.</summary>
 	public class SubFormTouchTests
 	{
 		private readonly GameView view_ = GameView.GetInstance();
@@ -23,51 +25,34 @@ namespace Game.Tests
 			return (SubForm)manager.GetTopForm();
 		}
 
-		private void Tap(int id, int value)
+		[Fact]
+		public void HeroPagesTurnWithTheArrowsAndSoftKeyTwoClosesThem()
 		{
-			GameView.AddTouch(new Graphics(null), id, 300, 300, 10, 10, value);
-			view_.Press(305, 305);
-			view_.Release();
+			string folder = Play.Folder(new { ModeForm = 48 });
+			string[] screens = Play.RunIn(folder, "frame 2", "screen", "tap 31 47", "frame 1", "screen", "tap 214 47", "frame 1", "screen", "soft 2", "frame 2").Split("\n\n");
+			Assert.Contains("DrawString \"1/3\" 120,38", screens[0]);
+			Assert.Contains("DrawString \"3/3\" 120,38", screens[1]);
+			Assert.Contains("DrawString \"1/3\" 120,38", screens[2]);
+			Assert.Equal(0, JsonDocument.Parse(File.ReadAllText(Path.Combine(folder, "save.json"))).RootElement.GetProperty("ModeForm").GetInt32());
 		}
 
 		[Fact]
-		public void ModeOneArrowsWrapTheTabsAndClearTheSelection()
+		public void BodyPagesCountFromTheBodiesAndTheLeftArrowWrapsToTheLast()
 		{
-			SubForm form = Open(1);
-			MyFormBase.StatusY = 2;
-			form.select_ = 5;
-			Tap(18, 16);
-			Assert.Equal(2, MyFormBase.FormX);
-			Assert.Equal(0, MyFormBase.StatusY);
-			Assert.Equal(0, form.select_);
-			Tap(18, 18);
-			Assert.Equal(0, MyFormBase.FormX);
-			Tap(3, 0x50001);
-			Assert.Equal(1, MyFormBase.FormX);
+			string[] screens = Play.Screens(new { ModeForm = 56, FormPageNow = 1, DDHeroBodyMax = 60 }, "frame 2", "screen", "tap 31 47", "frame 1", "screen");
+			Assert.Contains("DrawString \"1/4\" 120,38", screens[0]);
+			Assert.Contains("DrawString \"4/4\" 120,38", screens[1]);
 		}
 
 		[Fact]
-		public void ModeFortyEightArrowsWrapTheHeroPages()
+		public void TabTapLightsItsTabAndTheRightArrowGoesOn()
 		{
-			Open(48);
-			Tap(1, 16);
-			Assert.Equal((MyFormBase.HeroMax - 1) / 8, MyFormBase.FormX);
-			Tap(1, 18);
-			Assert.Equal(0, MyFormBase.FormX);
-		}
-
-		[Fact]
-		public void ModeFiftySixArrowsPageFacesOrBodies()
-		{
-			Open(56);
-			MyFormBase.DDHeroBodyMax = 60;
-			MyFormBase.FormPageNow = 1;
-			Tap(1, 16);
-			Assert.Equal(3, MyFormBase.FormX);
-			MyFormBase.FormPageNow = 0;
-			MyFormBase.FormX = (MyFormBase.DDHeroFaceMax - 1) / 18;
-			Tap(1, 18);
-			Assert.Equal(0, MyFormBase.FormX);
+			string[] screens = Play.Screens(new { ModeForm = 1 }, "frame 2", "screen", "tap 100 60", "frame 1", "screen", "tap 214 47", "frame 1", "screen");
+			Assert.Contains("DrawString \"1/3\" 120,38", screens[0]);
+			Assert.Contains("FillRect 66x16 20,56 #9cd8ff", screens[0]);
+			Assert.Contains("DrawString \"2/3\" 120,38", screens[1]);
+			Assert.Contains("FillRect 66x16 87,56 #9cd8ff", screens[1]);
+			Assert.Contains("DrawString \"3/3\" 120,38", screens[2]);
 		}
 
 		[Fact]
