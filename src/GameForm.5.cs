@@ -40,9 +40,9 @@ namespace form
 		}
 
 		/// <summary>
-		/// Handles the play screen's own touch areas: 17 drags the camera and a pinch on it zooms, 30 slides the info panel
-		/// to its next row, 2 goes on to the next award panel once the arrow shows. A touch used
-		/// here runs a single game step (touchSkip_).
+		/// Handles the play screen's own touch areas: 17 drags the camera and a pinch on it zooms,
+		/// 30 slides the info panel to its next row, 2 goes on to the next award panel once the
+		/// arrow shows. A touch used here runs a single game step (touchSkip_).
 		/// </summary>
 		public override bool OnTouchEvent(TouchEvent e)
 		{

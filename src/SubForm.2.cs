@@ -313,15 +313,16 @@ namespace form
 			GameView.AddTouch(g, id, 210 + MyFormBase.KeyAnimeT / 4 % 3, 43, apdat_.resCom_.seb[0], 1, 18);
 			for (int tab = 0; mode == 1 && tab < 3; tab++)
 			{
-				GameView.AddTouch(g, 3, 20 + 67 * tab, 56, 66, 16, 0x50000 | tab);
+				int x = 20 + 67 * tab;
+				GameView.AddTouch(g, 3, x, 56, 66, 16, 0x50000 | tab);
 				if (tab == MyFormBase.FormX)
 				{
 					g.SetColor(156, 216, 255);
-					g.FillRect(20 + 67 * tab, 56, 66, 16);
+					g.FillRect(x, 56, 66, 16);
 				}
 				else
 				{
-					MyFormBase.DrawBox(g, 20 + 67 * tab, 56, 86 + 67 * tab, 72);
+					MyFormBase.DrawBox(g, x, 56, x + 66, 72);
 				}
 			}
 		}

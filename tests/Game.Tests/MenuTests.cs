@@ -1,6 +1,4 @@
-using System.IO;
 using System.Linq;
-using System.Text.Json;
 using Xunit;
 
 namespace Game.Tests
@@ -40,11 +38,6 @@ namespace Game.Tests
 			return openMenu_.Concat(Enumerable.Repeat("key down\nframe 1", row)).Concat(new[] { "key select", "frame 1", answer }).ToArray();
 		}
 
-		private static JsonElement Saved(string folder, string name)
-		{
-			return JsonDocument.Parse(File.ReadAllText(Path.Combine(folder, "save.json"))).RootElement.GetProperty(name);
-		}
-
 		[Theory]
 		[InlineData(2, "StudioName")]
 		[InlineData(3, "StudioLoveAnime")]
@@ -54,7 +47,7 @@ namespace Game.Tests
 			string folder = Play.Folder(null);
 			string output = Play.RunIn(folder, ChooseRow(row, "text 月光").Concat(new[] { "soft 2", "frame 2" }).ToArray());
 			Assert.Contains("keyboard \"", output);
-			Assert.Equal("月光", Saved(folder, name).GetString());
+			Assert.Equal("月光", Play.Saved(folder, name).GetString());
 		}
 
 		[Fact]
@@ -65,7 +58,7 @@ namespace Game.Tests
 			// Keys wait while the keyboard is open: the second select opens the same item.
 			string output = Play.RunIn(folder, ChooseRow(4, "key up\nframe 1\ncancel\nkey select\nframe 1\ncancel").Concat(new[] { "soft 2", "frame 2" }).ToArray());
 			Assert.Equal(2, output.Split("keyboard \"作品名\" \"旧作\"").Length - 1);
-			Assert.Equal("旧作", Saved(folder, "WorkName")[1].GetString());
+			Assert.Equal("旧作", Play.Saved(folder, "WorkName")[1].GetString());
 			string screen = Play.Run(save, ChooseRow(4, "text 新作").Concat(new[] { "soft 2", "frame 2", "screen" }).ToArray());
 			Assert.Contains("DrawString \"新作\" 48,", screen);
 		}

@@ -34,6 +34,12 @@ namespace Game.Tests
 			return Run(save, commands).Split("\n\n");
 		}
 
+		/// <summary>The value that the save in the folder holds under the name.</summary>
+		public static JsonElement Saved(string folder, string name)
+		{
+			return JsonDocument.Parse(File.ReadAllText(Path.Combine(folder, "save.json"))).RootElement.GetProperty(name);
+		}
+
 		public static string NewFolder()
 		{
 			string folder = Path.Combine(Path.GetTempPath(), "game-test-" + Path.GetRandomFileName());

@@ -1,5 +1,3 @@
-using System.IO;
-using System.Text.Json;
 using form;
 using kairo.unity.ui;
 using main;
@@ -33,7 +31,7 @@ namespace Game.Tests
 			Assert.Contains("DrawString \"1/3\" 120,38", screens[0]);
 			Assert.Contains("DrawString \"3/3\" 120,38", screens[1]);
 			Assert.Contains("DrawString \"1/3\" 120,38", screens[2]);
-			Assert.Equal(0, JsonDocument.Parse(File.ReadAllText(Path.Combine(folder, "save.json"))).RootElement.GetProperty("ModeForm").GetInt32());
+			Assert.Equal(0, Play.Saved(folder, "ModeForm").GetInt32());
 		}
 
 		[Fact]
