@@ -822,7 +822,7 @@ namespace form
                                 // Only the parameters the contract requires get a row, and rows
                                 // are packed with c. Each bar fills 56 pixels times the current
                                 // value over the required value, so meeting the requirement fills
-                                // it.
+                                // it, and going past it keeps it full.
                                 for (i = 0; i < 4; i++) {
                                     if (SigotoPara[AnimeDevSigoto][i] > 0) {
                                         g2.DrawImage(imgDataIcon2, 90 * scale, rowY - 195 + 195 + 5 + 18 * c, 21 * i, 0, 21, 17);
@@ -831,6 +831,7 @@ namespace form
                                         DrawYen2(g2, (int)(166 * scale), rowY - 195 + 195 + 5 + 18 * c + 3, SigotoPara[AnimeDevSigoto][i], 1, 1);
                                         g2.DrawScaledImage(imgBar, 171 * scale, rowY - 195 + 195 + 9 + 18 * c, 56 * scale, 8, 0, 10, 56, 8);
                                         int wd = AnimeDevPara[i] * 56 / SigotoPara[AnimeDevSigoto][i];
+                                        if (wd > 56) { wd = 56; }
                                         g2.DrawScaledImage(imgBar, 171 * scale, rowY - 195 + 195 + 9 + 18 * c, wd * scale, 8, 0, 18, wd, 8);
                                         g2.DrawImage(imgBar, 227 * scale, rowY - 195 + 195 + 9 + 18 * c, 0, 10, 1, 8);
                                         c++;
