@@ -26,7 +26,7 @@ namespace form
             {
                 surface.GameView.AddTouch(g, 17, -1000, -1000, 2000, 2000, 0,
                                     TouchOption.Drag(1, 1)
-                                    .Flag(PINCH_SACLE_PADDING));
+                                    .Flag(0x28));
             }
             else
             {
@@ -161,7 +161,7 @@ namespace form
             if (MainMode == 0)
             {
                 t = YEN(Shikin, true);
-                i = VIEW_W - MASK_DRAG_HORIZONTAL;
+                i = VIEW_W - 12;
                 sy = 6;
                 g2.SetColor(0, 85, 172);
                 // The eight offset copies in dark blue, with a white copy on top, give the funds
@@ -184,41 +184,41 @@ namespace form
             c = TimeDay / 48 + 1;
             if (c >= 1000)
             {
-                g2.DrawImage(imgNum[1], i, sy, 8 * ((c / 1000) % 10), 0, 8, MASK_DRAG_HORIZONTAL);
+                g2.DrawImage(imgNum[1], i, sy, 8 * ((c / 1000) % 10), 0, 8, 12);
                 i += 8;
             }
             if (c >= 100)
             {
-                g2.DrawImage(imgNum[1], i, sy, 8 * ((c / 100) % 10), 0, 8, MASK_DRAG_HORIZONTAL);
+                g2.DrawImage(imgNum[1], i, sy, 8 * ((c / 100) % 10), 0, 8, 12);
                 i += 8;
             }
             if (c >= 10)
             {
-                g2.DrawImage(imgNum[1], i, sy, 8 * ((c / 10) % 10), 0, 8, MASK_DRAG_HORIZONTAL);
+                g2.DrawImage(imgNum[1], i, sy, 8 * ((c / 10) % 10), 0, 8, 12);
                 i += 8;
             }
-            g2.DrawImage(imgNum[1], i, sy, 8 * ((c) % 10), 0, 8, MASK_DRAG_HORIZONTAL);
+            g2.DrawImage(imgNum[1], i, sy, 8 * ((c) % 10), 0, 8, 12);
             i += 8;
-            g2.DrawImage(imgNum[1], i + 1, sy, 80, 0, 11, MASK_DRAG_HORIZONTAL);
+            g2.DrawImage(imgNum[1], i + 1, sy, 80, 0, 11, 12);
             i += 14;
-            c = (TimeDay / 4) % MASK_DRAG_HORIZONTAL + 1;
+            c = (TimeDay / 4) % 12 + 1;
             if (c >= 10)
             {
-                g2.DrawImage(imgNum[1], i, sy, 8 * ((c / 10) % 10), 0, 8, MASK_DRAG_HORIZONTAL);
+                g2.DrawImage(imgNum[1], i, sy, 8 * ((c / 10) % 10), 0, 8, 12);
                 i += 8;
             }
-            g2.DrawImage(imgNum[1], i, sy, 8 * ((c) % 10), 0, 8, MASK_DRAG_HORIZONTAL);
+            g2.DrawImage(imgNum[1], i, sy, 8 * ((c) % 10), 0, 8, 12);
             i += 8;
-            g2.DrawImage(imgNum[1], i+1, sy, 92, 0, 11, MASK_DRAG_HORIZONTAL);
+            g2.DrawImage(imgNum[1], i+1, sy, 92, 0, 11, 12);
             i += 14;
             c = (TimeDay % 4) + 1;
-            g2.DrawImage(imgNum[1], i, sy, 8 * ((c) % 10), 0, 8, MASK_DRAG_HORIZONTAL);
+            g2.DrawImage(imgNum[1], i, sy, 8 * ((c) % 10), 0, 8, 12);
             i += 8;
-            g2.DrawImage(imgNum[1], i+1, sy, 103, 0, 11, MASK_DRAG_HORIZONTAL);
+            g2.DrawImage(imgNum[1], i+1, sy, 103, 0, 11, 12);
             i += 14;
             // The marker's vertical offset is proportional to TimeHour / TimeDayWidth, so it moves
             // down across the day.
-            g2.DrawImage(imgInterface[0], i+1, sy + (TimeHour * MASK_DRAG_HORIZONTAL / TimeDayWidth) - 2, 0, 102, 6, 5);
+            g2.DrawImage(imgInterface[0], i+1, sy + (TimeHour * 12 / TimeDayWidth) - 2, 0, 102, 6, 5);
 
             // headerOn starts at 1, and the branch below only sets it to 1 again.
             int headerOn = 1;
@@ -289,7 +289,7 @@ namespace form
                     PushFontSize(g2, 10);
                 }
                 g2.DrawString(AwardText, 120, 206, 2);
-                PushFontSize(g2, MASK_DRAG_HORIZONTAL);
+                PushFontSize(g2, 12);
                 g2.SetColor(bright, bright, bright);
                 // The "next" arrow blinks: it shows for 8 ticks of KeyAnimeT and hides for 8.
                 if (AwardNextOn == 1 && KeyAnimeT / 8 % 2 == 0)
@@ -403,7 +403,7 @@ namespace form
                         g2.DrawImage(imgInterface[20], 4, msgY + 21 * i, 0, 0, msgWidth, 22);
                         g2.DrawImage(imgInterface[20], 4 + msgWidth, msgY + 21 * i, 238, 0, 2, 22);
                         g2.SetColor(96, 85, 71);
-                        g2.DrawString(LF("10,,+2"), t, 10, msgY + 21 * i + 16 - MASK_DRAG_HORIZONTAL);
+                        g2.DrawString(LF("10,,+2"), t, 10, msgY + 21 * i + 16 - 12);
                     }
                     else
                     {
@@ -466,13 +466,13 @@ namespace form
                         i = InfoPopTime * 3;
                         if (i > 21) { i = 21; }
                         j = 195 - i;
-                        // The box width is the text width plus MASK_DRAG_HORIZONTAL plus 10,
+                        // The box width is the text width plus 12 plus 10,
                         // right-aligned 2 pixels in from infoWidth so that the end cap fits.
-                        g2.DrawImage(imgInterface[20], infoWidth - (font.StringWidth(LF("10,,"), InfoPopText) + MASK_DRAG_HORIZONTAL + 10) - 2, j, 0, 0, font.StringWidth(LF("10,,"), InfoPopText) + MASK_DRAG_HORIZONTAL + 10, 21);
+                        g2.DrawImage(imgInterface[20], infoWidth - (font.StringWidth(LF("10,,"), InfoPopText) + 12 + 10) - 2, j, 0, 0, font.StringWidth(LF("10,,"), InfoPopText) + 12 + 10, 21);
                         g2.DrawImage(imgInterface[20], infoWidth - 2, j, 238, 0, 2, 21);
-                        g2.DrawImage(imgInterface[0], infoWidth - (font.StringWidth(LF("10,,"), InfoPopText) + MASK_DRAG_HORIZONTAL + 10) - 6, j + 2, 85, 109, 19, 18);
+                        g2.DrawImage(imgInterface[0], infoWidth - (font.StringWidth(LF("10,,"), InfoPopText) + 12 + 10) - 6, j + 2, 85, 109, 19, 18);
                         g2.SetColor(96, 85, 71);
-                        g2.DrawString(LF("10,+1,+2"), InfoPopText, infoWidth - 6, j + 21 - 4 - MASK_DRAG_HORIZONTAL, 4);
+                        g2.DrawString(LF("10,+1,+2"), InfoPopText, infoWidth - 6, j + 21 - 4 - 12, 4);
 
                         g.ClearClip();
                     }
@@ -482,20 +482,20 @@ namespace form
                     if (ModeForm == 50)
                     {
                         g2.SetColor(30, 30, 30);
-                        g2.DrawString(SkillName[(int)ZyuminSkillIndex[ZyuminIndex]], 26 * scale, rowY + 19 + 18 - MASK_DRAG_HORIZONTAL);
+                        g2.DrawString(SkillName[(int)ZyuminSkillIndex[ZyuminIndex]], 26 * scale, rowY + 19 + 18 - 12);
                         DrawYen(g2, (int)(111 * scale), rowY + 19 + 18 - 11, (int)ZyuminSkillLevel[ZyuminIndex][(int)ZyuminSkillIndex[ZyuminIndex]], 0, 1);
                         g2.DrawImage(imgMain, 82 * scale, rowY + 19 + 18 - 10, 108, 16, 14, 10);
                         g2.SetColor(204, 221, 247);
                         // The name is drawn twice, the light copy one pixel lower, which gives a
                         // drop shadow.
-                        g2.DrawString(ZyuminName[ZyuminIndex] + "", 26 * scale, rowY + 19 + 1 - MASK_DRAG_HORIZONTAL);
-                        g2.SetColor(MASK_DRAG_HORIZONTAL, 69, 251);
-                        g2.DrawString(ZyuminName[ZyuminIndex] + "", 26 * scale, rowY + 19 - MASK_DRAG_HORIZONTAL);
+                        g2.DrawString(ZyuminName[ZyuminIndex] + "", 26 * scale, rowY + 19 + 1 - 12);
+                        g2.SetColor(12, 69, 251);
+                        g2.DrawString(ZyuminName[ZyuminIndex] + "", 26 * scale, rowY + 19 - 12);
                         g2.SetColor(30, 30, 30);
                         g2.FillRect(120 * scale, rowY + 8, 1, 30);
                         for(i = 0; i < 4; i++)
                         {
-                            g2.DrawImage(imgDataIcon, (134 + 26 * i) * scale, rowY + 19 - MASK_DRAG_HORIZONTAL, 17 * i, 34, 17, 17);
+                            g2.DrawImage(imgDataIcon, (134 + 26 * i) * scale, rowY + 19 - 12, 17 * i, 34, 17, 17);
                             DrawYen(g2, (int)((134 + 26 * i + 16) * scale), rowY + 19 + 18 - 11, ZyuminParaNow_(ZyuminIndex, i), 0, 1);
                         }
                     } else {
@@ -509,7 +509,7 @@ namespace form
                             g2.DrawImage(imgInterface[0], 189 * scale, 195 + i, 52, 99, 51, -i);
                         }
                         g.SetClip(0, 197, clipWidth, 41);
-                        DrawScrollBarY(g, (int)(234 * scale), 198, PINCH_SACLE_PADDING, 1, InfoIndex, InfoListMax);
+                        DrawScrollBarY(g, (int)(234 * scale), 198, 40, 1, InfoIndex, InfoListMax);
                         for (j = 0; j < InfoListMax; j++) {
                             // Each entry is 45 pixels tall, and InfoIndex is the entry at the top.
                             // While InfoMoveTime is positive, rows are shifted by
@@ -533,7 +533,7 @@ namespace form
                             if (InfoMode[j2] == 0)
                             {
                                 g2.SetColor(30, 60, 255);
-                                g2.DrawString(kairo.unity.util.Language.TranslateText("年間利益", true), 8 * scale, rowY + 45 - 37 + 11 - MASK_DRAG_HORIZONTAL);
+                                g2.DrawString(kairo.unity.util.Language.TranslateText("年間利益", true), 8 * scale, rowY + 45 - 37 + 11 - 12);
                                 i = 0;
                                 // Yearly profit is the sum over all SyusiList entries of [0][0]
                                 // minus [1][0]. A negative total is drawn in red.
@@ -547,11 +547,11 @@ namespace form
                                 else {
                                     g2.SetColor(255, 30, 30);
                                 }
-                                g2.DrawString(YEN("万", i, true), 110 * scale, rowY + 45 - 37 + 11 - MASK_DRAG_HORIZONTAL, 4);
+                                g2.DrawString(YEN("万", i, true), 110 * scale, rowY + 45 - 37 + 11 - 12, 4);
                                 g2.SetColor(30, 30, 30);
                             }
                             else if (InfoMode[j2] == 1) {
-                                g2.DrawImage(imgInterface[0], 3 * scale, rowY - 195 + 198, 0, 114, PINCH_SACLE_PADDING, PINCH_SACLE_PADDING);
+                                g2.DrawImage(imgInterface[0], 3 * scale, rowY - 195 + 198, 0, 114, 40, 40);
                                 g2.DrawImage(imgInterface[0], 6 * scale, rowY - 195 + 229, 17, 99, 33, 9);
                                 // The gauge has 16 steps of 2 pixels each, in proportion to
                                 // AnimeDevNow / AnimeDevMax. For example, half done fills 8 steps.
@@ -568,21 +568,21 @@ namespace form
                                     i = AnimeDevNow * 100 / AnimeDevMax;
                                     if (i >= 100)
                                     {
-                                        g2.DrawImage(imgNum[4], 29 * scale, rowY - 195 + 217, 126, 0, 9, MASK_DRAG_HORIZONTAL);
-                                        g2.DrawImage(imgNum[4], 10 * scale, rowY - 195 + 216, 100, 0, 17, MASK_DRAG_HORIZONTAL);
+                                        g2.DrawImage(imgNum[4], 29 * scale, rowY - 195 + 217, 126, 0, 9, 12);
+                                        g2.DrawImage(imgNum[4], 10 * scale, rowY - 195 + 216, 100, 0, 17, 12);
                                     }
                                     else
                                     {
-                                        g2.DrawImage(imgNum[4], 29 * scale, rowY - 195 + 217, 117, 0, 9, MASK_DRAG_HORIZONTAL);
+                                        g2.DrawImage(imgNum[4], 29 * scale, rowY - 195 + 217, 117, 0, 9, 12);
                                         if (i >= 10) {
-                                            g2.DrawImage(imgNum[4], 8 * scale, rowY - 195 + 216, 10 * ((i / 10) % 10), 0, 10, MASK_DRAG_HORIZONTAL);
+                                            g2.DrawImage(imgNum[4], 8 * scale, rowY - 195 + 216, 10 * ((i / 10) % 10), 0, 10, 12);
                                         }
-                                        g2.DrawImage(imgNum[4], 18 * scale, rowY - 195 + 216, 10 * ((i) % 10), 0, 10, MASK_DRAG_HORIZONTAL);
+                                        g2.DrawImage(imgNum[4], 18 * scale, rowY - 195 + 216, 10 * ((i) % 10), 0, 10, 12);
                                     }
                                 }
                                 else
                                 {
-                                    g2.DrawImage(imgInterface[0], 7 * scale, rowY - 195 + 218, 118, Jp() ? 178 : 192, Jp() ? 30 : 31, MASK_DRAG_HORIZONTAL);
+                                    g2.DrawImage(imgInterface[0], 7 * scale, rowY - 195 + 218, 118, Jp() ? 178 : 192, Jp() ? 30 : 31, 12);
                                 }
                                 // This bounce profile for the five development values works like
                                 // se. The hundreds, tens and ones digits lag by 2, 1 and 0 ticks
@@ -623,7 +623,7 @@ namespace form
                                     }
                                     if (para >= 100)
                                     {
-                                        g2.DrawImage(imgNum[3], (89 + 45 * i - 45 * (i / 4) - 30 + drawOS) * scale, rowY + 8 - t2 + 19 * (i / 4), 80 + (para / 100) % 10 * 10, (1 + i / 4) * MASK_DRAG_HORIZONTAL, 10, MASK_DRAG_HORIZONTAL);
+                                        g2.DrawImage(imgNum[3], (89 + 45 * i - 45 * (i / 4) - 30 + drawOS) * scale, rowY + 8 - t2 + 19 * (i / 4), 80 + (para / 100) % 10 * 10, (1 + i / 4) * 12, 10, 12);
                                     }
 
                                     t2 = 0;
@@ -639,7 +639,7 @@ namespace form
                                     }
                                     if (para >= 10)
                                     {
-                                        g2.DrawImage(imgNum[3], (89 + 45 * i - 45 * (i / 4) - 20 + drawOS) * scale, rowY + 8 - t2 + 19 * (i / 4), 80 + (para / 10) % 10 * 10, (1 + i / 4) * MASK_DRAG_HORIZONTAL, 10, MASK_DRAG_HORIZONTAL);
+                                        g2.DrawImage(imgNum[3], (89 + 45 * i - 45 * (i / 4) - 20 + drawOS) * scale, rowY + 8 - t2 + 19 * (i / 4), 80 + (para / 10) % 10 * 10, (1 + i / 4) * 12, 10, 12);
                                     }
 
                                     t2 = 0;
@@ -653,12 +653,12 @@ namespace form
                                         }
                                         t2 = se2[c];
                                     }
-                                    g2.DrawImage(imgNum[3], (89 + 45 * i - 45 * (i / 4) - 10 + drawOS) * scale, rowY + 8 - t2 + 19 * (i / 4), 80 + (para) % 10 * 10, (1 + i / 4) * MASK_DRAG_HORIZONTAL, 10, MASK_DRAG_HORIZONTAL);
+                                    g2.DrawImage(imgNum[3], (89 + 45 * i - 45 * (i / 4) - 10 + drawOS) * scale, rowY + 8 - t2 + 19 * (i / 4), 80 + (para) % 10 * 10, (1 + i / 4) * 12, 10, 12);
                                 }
-                                g2.DrawImage(imgInterface[0], 52 * scale, rowY + 45 - 37 + MASK_DRAG_HORIZONTAL + 18 - MASK_DRAG_HORIZONTAL, 215, 113, 25, 14);
+                                g2.DrawImage(imgInterface[0], 52 * scale, rowY + 45 - 37 + 12 + 18 - 12, 215, 113, 25, 14);
                                 // The loop has ended, so i is 5 here and 18 * (i / 4) adds 18.
                                 DrawYen(g2, (int)(106 * scale), rowY + 10 + 18 * (i / 4), AnimeDevNinki, 0, 1);
-                                g2.DrawImage(imgInterface[0], 118 * scale, rowY + 45 - 37 + MASK_DRAG_HORIZONTAL + 18 - MASK_DRAG_HORIZONTAL, 215, 128, 25, 14);
+                                g2.DrawImage(imgInterface[0], 118 * scale, rowY + 45 - 37 + 12 + 18 - 12, 215, 128, 25, 14);
                                 DrawYen(g2, (int)(172 * scale), rowY + 10 + 18 * (i / 4), AnimeDevWadai, 0, 1);
 
                             }
@@ -673,18 +673,18 @@ namespace form
                                 }
                                 // The chart's vertical scale snaps to 3000, 5000, 10000 or 15000
                                 // and only above that uses the peak itself. For example, a peak of
-                                // 2800 scales against 3000, so 1500 fills half of VIEW_Y.
+                                // 2800 scales against 3000, so 1500 fills half of the 24-pixel chart.
                                 if (wb_max < 3000) wb_max3 = 3000; else if (wb_max < 5000) wb_max3 = 5000; else if (wb_max < 10000) wb_max3 = 10000; else if (wb_max < 15000) wb_max3 = 15000; else wb_max3 = wb_max;
                                 for (i = 0; i < 8; i++) {
-                                    c = WorkHanbaiBackNinzu[InfoData[j2]][i] * VIEW_Y / wb_max3;
+                                    c = WorkHanbaiBackNinzu[InfoData[j2]][i] * 24 / wb_max3;
                                     // The current week's bar uses a different image column from
                                     // the other weeks.
                                     if (WorkHanbaiWeek[InfoData[j2]] - 1 == i) {
-                                        c = WorkHanbaiBackNinzu[InfoData[j2]][i] * VIEW_Y / wb_max3;
-                                        g2.DrawImage(imgInterface[13], (154 + 9 * i) * scale, rowY - 195 + 197 + 1 + VIEW_Y - c, 127, 1, 6, c);
+                                        c = WorkHanbaiBackNinzu[InfoData[j2]][i] * 24 / wb_max3;
+                                        g2.DrawImage(imgInterface[13], (154 + 9 * i) * scale, rowY - 195 + 197 + 1 + 24 - c, 127, 1, 6, c);
                                     } else {
-                                        c = WorkHanbaiBackNinzu[InfoData[j2]][i] * VIEW_Y / wb_max3;
-                                        g2.DrawImage(imgInterface[13], (154 + 9 * i) * scale, rowY - 195 + 197 + 1 + VIEW_Y - c, 121, 1, 6, c);
+                                        c = WorkHanbaiBackNinzu[InfoData[j2]][i] * 24 / wb_max3;
+                                        g2.DrawImage(imgInterface[13], (154 + 9 * i) * scale, rowY - 195 + 197 + 1 + 24 - c, 121, 1, 6, c);
                                     }
                                 }
                                 for (i = 0; i < 8; i++) {
@@ -695,7 +695,7 @@ namespace form
                                     if (i < WorkHanbaiWeek[InfoData[j2]] - 1 && i > 0) {
                                         c = WorkHanbaiBackPer[InfoData[j2]][i - 1] * 16 / wb_max2;
                                         t2 = WorkHanbaiBackPer[InfoData[j2]][i] * 16 / wb_max2;
-                                        g2.DrawLine((156 + 9 * (i - 1)) * scale, rowY - 195 + 198 + VIEW_Y - c, (158 + 9 * (i - 1) + 8) * scale, rowY - 195 + 198 + VIEW_Y - t2, 2);
+                                        g2.DrawLine((156 + 9 * (i - 1)) * scale, rowY - 195 + 198 + 24 - c, (158 + 9 * (i - 1) + 8) * scale, rowY - 195 + 198 + 24 - t2, 2);
                                     }
                                 }
                                 g.ClearClip();
@@ -750,13 +750,13 @@ namespace form
                                 g2.DrawImage(imgInterface[2], 8 * scale, rowY + 6, 32, 0, 32, 32);
                                 if (Jp()) {
                                     g2.SetColor(204, 221, 247);
-                                    g2.DrawString(WorkName[InfoData[j2]], 49 * scale, rowY + 45 - 37 + MASK_DRAG_HORIZONTAL - MASK_DRAG_HORIZONTAL);
-                                    g2.SetColor(MASK_DRAG_HORIZONTAL, 69, 251);
-                                    g2.DrawString(WorkName[InfoData[j2]], 48 * scale, rowY + 45 - 37 + MASK_DRAG_HORIZONTAL - MASK_DRAG_HORIZONTAL);
+                                    g2.DrawString(WorkName[InfoData[j2]], 49 * scale, rowY + 45 - 37 + 12 - 12);
+                                    g2.SetColor(12, 69, 251);
+                                    g2.DrawString(WorkName[InfoData[j2]], 48 * scale, rowY + 45 - 37 + 12 - 12);
                                 }
                                 else {
-                                    TextLayout.Draw(g, WorkName[InfoData[j2]], 44 * scale, rowY + 45 - 37 + MASK_DRAG_HORIZONTAL - MASK_DRAG_HORIZONTAL, 105, 12, Graphics.GetColorOfRGB(204, 221, 247), 4, 1);
-                                    TextLayout.Draw(g, WorkName[InfoData[j2]], 43 * scale, rowY + 45 - 37 + MASK_DRAG_HORIZONTAL - MASK_DRAG_HORIZONTAL, 105, 12, Graphics.GetColorOfRGB(MASK_DRAG_HORIZONTAL, 69, 251), 4, 1);
+                                    TextLayout.Draw(g, WorkName[InfoData[j2]], 44 * scale, rowY + 45 - 37 + 12 - 12, 105, 12, Graphics.GetColorOfRGB(204, 221, 247), 4, 1);
+                                    TextLayout.Draw(g, WorkName[InfoData[j2]], 43 * scale, rowY + 45 - 37 + 12 - 12, 105, 12, Graphics.GetColorOfRGB(12, 69, 251), 4, 1);
                                 }
 
                                 DrawYen(g2, (int)(216 * scale), rowY + 30, WorkHanbaiKazu[InfoData[j2]], 0, 1);
@@ -773,17 +773,17 @@ namespace form
                                 // The rate is stored in tenths of a percent: 125 shows as "12.5%".
                                 // It reads as pending while it is 0 or in the first week.
                                 if (i == 0 || WorkHanbaiWeek[InfoData[j2]] <= 1) {
-                                    g2.DrawString(LF("10,+30,+2"), kairo.unity.util.Language.TranslateText("集計中", true), 122 * scale, rowY - 195 + 234 - MASK_DRAG_HORIZONTAL, 4);
+                                    g2.DrawString(LF("10,+30,+2"), kairo.unity.util.Language.TranslateText("集計中", true), 122 * scale, rowY - 195 + 234 - 12, 4);
                                 } else {
-                                    g2.DrawString(LF(",+10,"), (i / 10) + "." + (i % 10) + "%", 92 * scale, rowY - 195 + 234 - MASK_DRAG_HORIZONTAL);
+                                    g2.DrawString(LF(",+10,"), (i / 10) + "." + (i % 10) + "%", 92 * scale, rowY - 195 + 234 - 12);
                                 }
                                 DrawHero(g2, (int)(-2 * scale), rowY + 10, WorkHeroFace[InfoData[j2]], WorkHeroBody[InfoData[j2]]);
                             }
                             else if (InfoMode[j2] == 3) {
                                 g2.SetColor(30, 30, 30);
-                                g2.DrawString(LF("10,,"), kairo.unity.util.Language.TranslateText("現在の制作なし", true), 222 * scale, rowY + 45 - 37 + MASK_DRAG_HORIZONTAL - MASK_DRAG_HORIZONTAL, 4);
+                                g2.DrawString(LF("10,,"), kairo.unity.util.Language.TranslateText("現在の制作なし", true), 222 * scale, rowY + 45 - 37 + 12 - 12, 4);
                                 g2.SetColor(30, 60, 255);
-                                g2.DrawString(LF("10,,+1"), kairo.unity.util.Language.TranslateText("今期利益", true), 8 * scale, rowY + 45 - 37 + 11 - MASK_DRAG_HORIZONTAL);
+                                g2.DrawString(LF("10,,+1"), kairo.unity.util.Language.TranslateText("今期利益", true), 8 * scale, rowY + 45 - 37 + 11 - 12);
                                 i = 0;
                                 // The same SyusiList sum as mode 0 is used here under a different
                                 // label.
@@ -797,27 +797,27 @@ namespace form
                                 else {
                                     g2.SetColor(255, 30, 30);
                                 }
-                                g2.DrawString(LF("10,,+1"), YEN("万", i, true), 116 * scale, rowY + 45 - 37 + 11 - MASK_DRAG_HORIZONTAL, 4);
+                                g2.DrawString(LF("10,,+1"), YEN("万", i, true), 116 * scale, rowY + 45 - 37 + 11 - 12, 4);
                                 g2.DrawImage(imgInterface[0], 7 * scale, rowY - 195 + 222, 41, 164, 41, 13);
                                 g2.DrawImage(imgInterface[0], 86 * scale, rowY - 195 + 222, 83, 164, 38, 13);
                                 g2.DrawImage(imgInterface[0], 163 * scale, rowY - 195 + 222, 122, 164, 32, 13);
                                 g2.SetColor(30, 30, 30);
                                 DrawYen(g2, (int)(69 * scale), rowY + 45 - 37 + 21, StudioBurando, 0, -1, 0);
                                 DrawYen(g2, (int)(143 * scale), rowY + 45 - 37 + 21, StudioTimeido, 0, -1, 0);
-                                g2.DrawString(LF("10,,+3"), LT("<0>作", WorkMax), 228 * scale, rowY + 45 - 37 + MASK_DRAG_HORIZONTAL + 18 - MASK_DRAG_HORIZONTAL, 4);
+                                g2.DrawString(LF("10,,+3"), LT("<0>作", WorkMax), 228 * scale, rowY + 45 - 37 + 12 + 18 - 12, 4);
                             }
                             else if (InfoMode[j2] == 4) {
                                 g2.SetColor(30, 30, 30);
                                 g2.DrawImage(imgInterface[18], 28 * scale, rowY - 195 + 195 + 16, 0, 0, 14, 14);
-                                g2.DrawString(LF("11,,+1"), kairo.unity.util.Language.TranslateText("放送中のアニメはありません", true), 127 * scale, rowY + 45 - 37 + MASK_DRAG_HORIZONTAL + 9 - MASK_DRAG_HORIZONTAL, 2);
+                                g2.DrawString(LF("11,,+1"), kairo.unity.util.Language.TranslateText("放送中のアニメはありません", true), 127 * scale, rowY + 45 - 37 + 12 + 9 - 12, 2);
                             }
                             else if (InfoMode[j2] == 5) {
                                 g2.SetColor(30, 30, 30);
                                 g2.DrawImage(imgInterface[18], 6 * scale, rowY - 195 + 195 + 7, 0, 16 * SigotoIcon[AnimeDevSigoto], 14, 14);
-                                g2.DrawString(LF("10,-4,+2"), kairo.unity.util.Language.TranslateText("下請け制作", true), 26 * scale, rowY - 195 + 195 + 20 - MASK_DRAG_HORIZONTAL);
+                                g2.DrawString(LF("10,-4,+2"), kairo.unity.util.Language.TranslateText("下請け制作", true), 26 * scale, rowY - 195 + 195 + 20 - 12);
                                 g2.SetColor(30, 60, 255);
-                                g2.DrawString(LF("10,-1,+2"), kairo.unity.util.Language.TranslateText("報酬", true), 6 * scale, rowY - 195 + 195 + 20 + 18 - MASK_DRAG_HORIZONTAL);
-                                g2.DrawString(LF("10,,+2"), YEN(SigotoHousyu[AnimeDevSigoto]), 86 * scale, rowY - 195 + 195 + 20 + 18 - MASK_DRAG_HORIZONTAL, 4);
+                                g2.DrawString(LF("10,-1,+2"), kairo.unity.util.Language.TranslateText("報酬", true), 6 * scale, rowY - 195 + 195 + 20 + 18 - 12);
+                                g2.DrawString(LF("10,,+2"), YEN(SigotoHousyu[AnimeDevSigoto]), 86 * scale, rowY - 195 + 195 + 20 + 18 - 12, 4);
                                 c = 0;
                                 // Only the parameters the contract requires get a row, and rows
                                 // are packed with c. Each bar fills 56 pixels times the current
@@ -858,7 +858,7 @@ namespace form
                                 g.DrawImage(imgMain, (o_x - (wid + 14) / 2 + dist * j) * scale, o_y + AnimeDevParaFukiTime[j] / 8 % 2, 47, 49, (wid + 16) / 2 + 1, 18);
                                 g.DrawImage(imgMain, (o_x - (wid + 14) / 2 + dist * j + (wid + 14) - (wid + 14) / 2) * scale, o_y + AnimeDevParaFukiTime[j] / 8 % 2, 119 - (wid + 14) / 2, 49, (wid + 14) / 2, 18);
                                 g.DrawImage(imgMain, (o_x - 2 + dist * j) * scale, o_y + 16 + AnimeDevParaFukiTime[j] / 8 % 2, 119, 49, 5, 5);
-                                g.DrawImage(imgMain, (o_x + dist * j - 14 - (Jp() ? 0 : 6)) * scale, o_y + 6 + 19 * (j / 4) - 4 + AnimeDevParaFukiTime[j] / 8 % 2, 145, Jp() ? 19 : 20, Jp() ? 29 : 41, Jp() ? 14 : MASK_DRAG_HORIZONTAL);
+                                g.DrawImage(imgMain, (o_x + dist * j - 14 - (Jp() ? 0 : 6)) * scale, o_y + 6 + 19 * (j / 4) - 4 + AnimeDevParaFukiTime[j] / 8 % 2, 145, Jp() ? 19 : 20, Jp() ? 29 : 41, Jp() ? 14 : 12);
                             }
                         }
                     }

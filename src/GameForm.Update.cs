@@ -185,7 +185,7 @@ namespace form
             g.DrawString("240", 16, 240);
             g.FillRect(0, GetGameHeight() - 1, 12, 1);
             g.DrawString("GetGameHeight()-1", 16, GetGameHeight(), 64);
-            g.FillRect(GetGameWidth() - MASK_DRAG_HORIZONTAL, GetGameHeight() - 1, 12, 1);
+            g.FillRect(GetGameWidth() - 12, GetGameHeight() - 1, 12, 1);
             g.DrawString("getGameHeight()-1", GetGameWidth(), GetGameHeight(), 68);
 
             g.SetColor(0, 0, 255);
