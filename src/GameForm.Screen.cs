@@ -41,7 +41,7 @@ namespace form
                                     );
             }
 
-            DebugObjecDraw = 0;
+            DebugObjectDraw = 0;
             DebugAlphaDraw = 0;
 
             int i, sy, j, c;

@@ -49,7 +49,7 @@ namespace form
 			int id = e.component.id;
 			if (id == 17 && e.type == 12)
 			{
-				// Draw keeps the scale between GetScaleMin and GetScaleMax + PINCH_SACLE_PADDING.
+				// Draw keeps the scale between GetScaleMin and GetScaleMax + PINCH_SCALE_PADDING.
 				SetScale((int)(scale_ * e.scale));
 			}
 			else if (id == 17)

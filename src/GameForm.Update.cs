@@ -146,7 +146,7 @@ namespace form
             VIEW_H = view_.GetGameHeight() - VIEW_Y;
 
             //---------------------
-            int nextScale = main.AppData.Clamp(scale_, this.GetScaleMin(), this.GetScaleMax() + PINCH_SACLE_PADDING);
+            int nextScale = main.AppData.Clamp(scale_, this.GetScaleMin(), this.GetScaleMax() + PINCH_SCALE_PADDING);
             if (nextScale != scale_)
             {
                 SetScale(nextScale);

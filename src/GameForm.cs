@@ -11,7 +11,7 @@ namespace form
 {
 	public partial class GameForm : MyFormBase
 	{
-		public const int PINCH_SACLE_PADDING = 0x28;
+		public const int PINCH_SCALE_PADDING = 0x28;
 		/// <summary>
 		/// The drag flags are bits and may be combined in flgDrag_; zero means no drag.
 		/// </summary>
@@ -100,7 +100,7 @@ namespace form
 		/// <summary>
 /// マップデバッグ用 オブジェを描く
 /// </summary>
-		internal static int DebugObjecDraw = 0;
+		internal static int DebugObjectDraw = 0;
 
 		/// <summary>
 /// マップ描画デバッグ用フラグ
@@ -141,7 +141,7 @@ namespace form
 		private Offscreen offGameScreen_;
 		private bool resetOffscreen_;
 		public bool buildTrackX_;
-		public bool buildTrachY_;
+		public bool buildTrackY_;
 		public bool isBuildTrack_;
 		public int buildDownX_;
 		public int buildDownY_;
