@@ -16,7 +16,7 @@ namespace form
         public void _draw(Graphics g)
         {
             // ゲームの描画
-            Font font = g.GetFont((Font)null);
+            Font font = g.GetFont();
 
             errorFunc_ = 5080;
             errorFunc_ = 5100;
@@ -528,9 +528,7 @@ namespace form
                                 }
                             }
 
-                            int j2 = j;
-
-                            if (InfoMode[j2] == 0)
+                            if (InfoMode[j] == 0)
                             {
                                 g2.SetColor(30, 60, 255);
                                 g2.DrawString(kairo.unity.util.Language.TranslateText("年間利益", true), 8 * scale, rowY + 45 - 37 + 11 - 12);
@@ -550,7 +548,7 @@ namespace form
                                 g2.DrawString(YEN("万", i, true), 110 * scale, rowY + 45 - 37 + 11 - 12, 4);
                                 g2.SetColor(30, 30, 30);
                             }
-                            else if (InfoMode[j2] == 1) {
+                            else if (InfoMode[j] == 1) {
                                 g2.DrawImage(imgInterface[0], 3 * scale, rowY - 195 + 198, 0, 114, 40, 40);
                                 g2.DrawImage(imgInterface[0], 6 * scale, rowY - 195 + 229, 17, 99, 33, 9);
                                 // The gauge has 16 steps of 2 pixels each, in proportion to
@@ -662,28 +660,28 @@ namespace form
                                 DrawYen(g2, (int)(172 * scale), rowY + 10 + 18 * (i / 4), AnimeDevWadai, 0, 1);
 
                             }
-                            else if (InfoMode[j2] == 2) {
+                            else if (InfoMode[j] == 2) {
                                 g2.DrawScaledImage(imgInterface[13], 147 * scale, rowY - 195 + 197, 82 * scale, 26, 0, 0, 82, 26);
                                 int wb_max = 0;
                                 int wb_max2 = 0;
                                 int wb_max3 = 0;
                                 for (i = 0; i < 8; i++) {
-                                    if (wb_max < WorkHanbaiBackNinzu[InfoData[j2]][i]) wb_max = WorkHanbaiBackNinzu[InfoData[j2]][i];
-                                    if (wb_max2 < WorkHanbaiBackPer[InfoData[j2]][i]) wb_max2 = WorkHanbaiBackPer[InfoData[j2]][i];
+                                    if (wb_max < WorkHanbaiBackNinzu[InfoData[j]][i]) wb_max = WorkHanbaiBackNinzu[InfoData[j]][i];
+                                    if (wb_max2 < WorkHanbaiBackPer[InfoData[j]][i]) wb_max2 = WorkHanbaiBackPer[InfoData[j]][i];
                                 }
                                 // The chart's vertical scale snaps to 3000, 5000, 10000 or 15000
                                 // and only above that uses the peak itself. For example, a peak of
                                 // 2800 scales against 3000, so 1500 fills half of the 24-pixel chart.
                                 if (wb_max < 3000) wb_max3 = 3000; else if (wb_max < 5000) wb_max3 = 5000; else if (wb_max < 10000) wb_max3 = 10000; else if (wb_max < 15000) wb_max3 = 15000; else wb_max3 = wb_max;
                                 for (i = 0; i < 8; i++) {
-                                    c = WorkHanbaiBackNinzu[InfoData[j2]][i] * 24 / wb_max3;
+                                    c = WorkHanbaiBackNinzu[InfoData[j]][i] * 24 / wb_max3;
                                     // The current week's bar uses a different image column from
                                     // the other weeks.
-                                    if (WorkHanbaiWeek[InfoData[j2]] - 1 == i) {
-                                        c = WorkHanbaiBackNinzu[InfoData[j2]][i] * 24 / wb_max3;
+                                    if (WorkHanbaiWeek[InfoData[j]] - 1 == i) {
+                                        c = WorkHanbaiBackNinzu[InfoData[j]][i] * 24 / wb_max3;
                                         g2.DrawImage(imgInterface[13], (154 + 9 * i) * scale, rowY - 195 + 197 + 1 + 24 - c, 127, 1, 6, c);
                                     } else {
-                                        c = WorkHanbaiBackNinzu[InfoData[j2]][i] * 24 / wb_max3;
+                                        c = WorkHanbaiBackNinzu[InfoData[j]][i] * 24 / wb_max3;
                                         g2.DrawImage(imgInterface[13], (154 + 9 * i) * scale, rowY - 195 + 197 + 1 + 24 - c, 121, 1, 6, c);
                                     }
                                 }
@@ -692,16 +690,16 @@ namespace form
                                     // The rate line joins each pair of weeks that both lie before
                                     // the current one, scaled so the largest rate is 16 pixels
                                     // high.
-                                    if (i < WorkHanbaiWeek[InfoData[j2]] - 1 && i > 0) {
-                                        c = WorkHanbaiBackPer[InfoData[j2]][i - 1] * 16 / wb_max2;
-                                        t2 = WorkHanbaiBackPer[InfoData[j2]][i] * 16 / wb_max2;
+                                    if (i < WorkHanbaiWeek[InfoData[j]] - 1 && i > 0) {
+                                        c = WorkHanbaiBackPer[InfoData[j]][i - 1] * 16 / wb_max2;
+                                        t2 = WorkHanbaiBackPer[InfoData[j]][i] * 16 / wb_max2;
                                         g2.DrawLine((156 + 9 * (i - 1)) * scale, rowY - 195 + 198 + 24 - c, (158 + 9 * (i - 1) + 8) * scale, rowY - 195 + 198 + 24 - t2, 2);
                                     }
                                 }
                                 g.ClearClip();
 
                                 for (i = 0; i < 8; i++) {
-                                    if (WorkHanbaiBombMode[InfoData[j2]][i] > 0) {
+                                    if (WorkHanbaiBombMode[InfoData[j]][i] > 0) {
                                         c = -1;
                                         // For each marked week, c is -1 for weeks already past,
                                         // which draws nothing, and 0 for weeks still ahead, which
@@ -709,10 +707,10 @@ namespace form
                                         // (WorkHanbaiBombTime - 5) / 4, so each effect stage lasts
                                         // 4 ticks. Stages 1 to 6 show the active mark, and 1 to 4
                                         // add growing effect frames.
-                                        if (WorkHanbaiWeek[InfoData[j2]] - 1 == i) {
-                                            c = (WorkHanbaiBombTime[InfoData[j2]] - 5) / 4;
+                                        if (WorkHanbaiWeek[InfoData[j]] - 1 == i) {
+                                            c = (WorkHanbaiBombTime[InfoData[j]] - 5) / 4;
                                         }
-                                        else if (WorkHanbaiWeek[InfoData[j2]] - 1 < i) {
+                                        else if (WorkHanbaiWeek[InfoData[j]] - 1 < i) {
                                             c = 0;
                                         }
                                         t2 = 154 + 9 * i - 2;
@@ -750,36 +748,36 @@ namespace form
                                 g2.DrawImage(imgInterface[2], 8 * scale, rowY + 6, 32, 0, 32, 32);
                                 if (Jp()) {
                                     g2.SetColor(204, 221, 247);
-                                    g2.DrawString(WorkName[InfoData[j2]], 49 * scale, rowY + 45 - 37 + 12 - 12);
+                                    g2.DrawString(WorkName[InfoData[j]], 49 * scale, rowY + 45 - 37 + 12 - 12);
                                     g2.SetColor(12, 69, 251);
-                                    g2.DrawString(WorkName[InfoData[j2]], 48 * scale, rowY + 45 - 37 + 12 - 12);
+                                    g2.DrawString(WorkName[InfoData[j]], 48 * scale, rowY + 45 - 37 + 12 - 12);
                                 }
                                 else {
-                                    TextLayout.Draw(g, WorkName[InfoData[j2]], 44 * scale, rowY + 45 - 37 + 12 - 12, 105, 12, Graphics.GetColorOfRGB(204, 221, 247), 4, 1);
-                                    TextLayout.Draw(g, WorkName[InfoData[j2]], 43 * scale, rowY + 45 - 37 + 12 - 12, 105, 12, Graphics.GetColorOfRGB(12, 69, 251), 4, 1);
+                                    TextLayout.Draw(g, WorkName[InfoData[j]], 44 * scale, rowY + 45 - 37 + 12 - 12, 105, 12, Graphics.GetColorOfRGB(204, 221, 247), 4, 1);
+                                    TextLayout.Draw(g, WorkName[InfoData[j]], 43 * scale, rowY + 45 - 37 + 12 - 12, 105, 12, Graphics.GetColorOfRGB(12, 69, 251), 4, 1);
                                 }
 
-                                DrawYen(g2, (int)(216 * scale), rowY + 30, WorkHanbaiKazu[InfoData[j2]], 0, 1);
+                                DrawYen(g2, (int)(216 * scale), rowY + 30, WorkHanbaiKazu[InfoData[j]], 0, 1);
                                 g2.DrawImage(imgInterface[13], 219 * scale, rowY - 195 + 225, 110, 10, 9, 10);
                                 g2.SetColor(30, 30, 30);
-                                i = WorkHanbaiPer[InfoData[j2]];
-                                if (WorkHanbaiMode[InfoData[j2]] == 3) {
+                                i = WorkHanbaiPer[InfoData[j]];
+                                if (WorkHanbaiMode[InfoData[j]] == 3) {
                                     g2.DrawImage(imgInterface[0], 46 * scale, rowY - 195 + 222, 41, 178, (Jp()) ? 42 : 55, 13);
                                 }
                                 else {
                                     g2.DrawImage(imgInterface[0], 49 * scale, rowY - 195 + 222, (Jp()) ? 84 : 97, 178, 33, 13);
-                                    g2.DrawImage(imgButai[ButaiGraph[WorkButai[InfoData[j2]]]], 12 * scale, rowY + 6 + 10, 16, 20, 19, 16);
+                                    g2.DrawImage(imgButai[ButaiGraph[WorkButai[InfoData[j]]]], 12 * scale, rowY + 6 + 10, 16, 20, 19, 16);
                                 }
                                 // The rate is stored in tenths of a percent: 125 shows as "12.5%".
                                 // It reads as pending while it is 0 or in the first week.
-                                if (i == 0 || WorkHanbaiWeek[InfoData[j2]] <= 1) {
+                                if (i == 0 || WorkHanbaiWeek[InfoData[j]] <= 1) {
                                     g2.DrawString(LF("10,+30,+2"), kairo.unity.util.Language.TranslateText("集計中", true), 122 * scale, rowY - 195 + 234 - 12, 4);
                                 } else {
                                     g2.DrawString(LF(",+10,"), (i / 10) + "." + (i % 10) + "%", 92 * scale, rowY - 195 + 234 - 12);
                                 }
-                                DrawHero(g2, (int)(-2 * scale), rowY + 10, WorkHeroFace[InfoData[j2]], WorkHeroBody[InfoData[j2]]);
+                                DrawHero(g2, (int)(-2 * scale), rowY + 10, WorkHeroFace[InfoData[j]], WorkHeroBody[InfoData[j]]);
                             }
-                            else if (InfoMode[j2] == 3) {
+                            else if (InfoMode[j] == 3) {
                                 g2.SetColor(30, 30, 30);
                                 g2.DrawString(LF("10,,"), kairo.unity.util.Language.TranslateText("現在の制作なし", true), 222 * scale, rowY + 45 - 37 + 12 - 12, 4);
                                 g2.SetColor(30, 60, 255);
@@ -806,12 +804,12 @@ namespace form
                                 DrawYen(g2, (int)(143 * scale), rowY + 45 - 37 + 21, StudioTimeido, 0, -1, 0);
                                 g2.DrawString(LF("10,,+3"), LT("<0>作", WorkMax), 228 * scale, rowY + 45 - 37 + 12 + 18 - 12, 4);
                             }
-                            else if (InfoMode[j2] == 4) {
+                            else if (InfoMode[j] == 4) {
                                 g2.SetColor(30, 30, 30);
                                 g2.DrawImage(imgInterface[18], 28 * scale, rowY - 195 + 195 + 16, 0, 0, 14, 14);
                                 g2.DrawString(LF("11,,+1"), kairo.unity.util.Language.TranslateText("放送中のアニメはありません", true), 127 * scale, rowY + 45 - 37 + 12 + 9 - 12, 2);
                             }
-                            else if (InfoMode[j2] == 5) {
+                            else if (InfoMode[j] == 5) {
                                 g2.SetColor(30, 30, 30);
                                 g2.DrawImage(imgInterface[18], 6 * scale, rowY - 195 + 195 + 7, 0, 16 * SigotoIcon[AnimeDevSigoto], 14, 14);
                                 g2.DrawString(LF("10,-4,+2"), kairo.unity.util.Language.TranslateText("下請け制作", true), 26 * scale, rowY - 195 + 195 + 20 - 12);

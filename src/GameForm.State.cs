@@ -29,13 +29,11 @@ namespace form
 
 		public void SetStateSoftLabel(int state)
 		{
-			int[] array = GameForm.softLabels_[state];
-			if (array != null)
+			int[] labels = GameForm.softLabels_[state];
+			if (labels != null)
 			{
 				// Each entry holds two indices into AppData.softLabels_, left label then right.
-				int num = array[0];
-				int num2 = array[1];
-				base.SetSoftLabel(main.AppData.softLabels_[num], main.AppData.softLabels_[num2], null, null);
+				base.SetSoftLabel(main.AppData.softLabels_[labels[0]], main.AppData.softLabels_[labels[1]], null, null);
 			}
 		}
 	}

@@ -56,11 +56,11 @@ namespace form
 
             DebugCode = 63000;
             //タッチで使ったときのスキップ
-            bool b = touchSkip_;
+            bool skip = touchSkip_;
             // The flag is cleared before it is used, so a touch skip only affects one frame and
             // always forces a single step, even over fast-forward or the debug multiplier.
             touchSkip_ = false;
-            if (b)
+            if (skip)
             {
                 loop = 1;
             }
@@ -118,7 +118,7 @@ namespace form
 
             DebugCode = 81000;
             SoftKeyChange();
-            SetSoftLabel(MyFormBase.SoftLabelTemp1, MyFormBase.SoftLabelTemp2, (string)null, null);
+            SetSoftLabel(MyFormBase.SoftLabelTemp1, MyFormBase.SoftLabelTemp2, null, null);
             canvas_.UpdateSoftLabel();
 
             DebugCode = 82000;

@@ -216,7 +216,7 @@ namespace form
 			MyFormBase.G2 = MyFormBase.imgOff.GetGraphics();
 			// Entering STATE_MAIN here happens before the orientation and filter settings are
 			// applied.
-			ChangeState(0);
+			ChangeState(STATE_MAIN);
 			// The trial build always forces the saved orientation value to 0 before it is applied,
 			// so SetOrientation never sees another value there.
 			if (Config.TRIAL_VERSION)
@@ -227,7 +227,7 @@ namespace form
 			// Linear filtering is on only when the saved setting equals exactly 1; any other value
 			// turns it off.
 			canvas_.SetLinearFilterEnable(apdat_.save_.ints[3] == 1);
-			offGameScreen_ = Offscreen.CreateOffscreen(new kairo.unity.graphics.Offscreen.RenderMethod(RenderGameScreen), null, new kairo.unity.graphics.Offscreen.GetLayoutMethod(GameScreenLayout), 0);
+			offGameScreen_ = Offscreen.CreateOffscreen(RenderGameScreen, null, GameScreenLayout, 0);
 			DisplayX = GetGameWidth();
 			DisplayY = GetGameHeight();
 			touchPanel_ = GameView.GetInstance();
@@ -241,7 +241,7 @@ namespace form
 			width = view_.GetGameWidth() * 100 / 60 + 1;
 			height = view_.GetGameHeight() * 100 / 60 + 1;
 			format = Image.Format.DIRECT;
-			filterMode = default(Image.Filter);
+			filterMode = Image.Filter.DEFAULT;
 		}
 	}
 }
