@@ -2,7 +2,6 @@ using System;
 using kairo.unity.ui;
 using kairo.unity.util;
 using kairo.unity.m3d4.util3d;
-using kairo.unity.util;
 using kairo.unity.datastructure;
 using main;
 using surface;
@@ -14,7 +13,6 @@ namespace form
 	public partial class SubForm : MyFormBase {
 
 		private void _draw9(Graphics g)  {
-			Font lastFont = g.GetFont();
 			// Mode 91 shows the local records; StatusX picks the record, 0 for the top viewer
 			// count and 1 for money.
 			if (MyFormBase.ModeForm == 91) {
@@ -40,28 +38,28 @@ namespace form
 					g.DrawString(MyFormBase.KirokuName[MyFormBase.StatusX], 120, 166, 2);
 				}
 				if (MyFormBase.StatusX == 0) {
-					g.DrawString(MyFormBase.LT("<0>人", MyFormBase.Unit((long)MyFormBase.KirokuSuzi[MyFormBase.StatusX], true)), 190, 184, 4);
+					g.DrawString(MyFormBase.LT("<0>人", MyFormBase.Unit(MyFormBase.KirokuSuzi[MyFormBase.StatusX], true)), 190, 184, 4);
 				}
 				else {
-					g.DrawString(MyFormBase.YEN((long)MyFormBase.KirokuSuzi[MyFormBase.StatusX], true), 190, 184, 4);
+					g.DrawString(MyFormBase.YEN(MyFormBase.KirokuSuzi[MyFormBase.StatusX], true), 190, 184, 4);
 				}
 				// The character and speech bubble are only drawn once a record exists; the arrays
 				// are indexed by StatusX.
 				if (MyFormBase.KirokuSuzi[MyFormBase.StatusX] > 0) {
-					int[] array = new int[]{
+					int[] fuki = new int[]{
 							19,
 							51
 					};
-					int[] array2 = new int[]{
+					int[] who = new int[]{
 							19,
 							18
 					};
-					int[] array3 = new int[]{
+					int[] kind = new int[]{
 							5,
 							7
 					};
-					MyFormBase.DrawFuki2(g, 120, 104, array[MyFormBase.StatusX]);
-					DrawHuman(g, 114, 128, array2[MyFormBase.StatusX], array3[MyFormBase.StatusX], 6 + MyFormBase.WalkAnime[MyFormBase.KeyAnimeT / 6 % 4]);
+					MyFormBase.DrawFuki2(g, 120, 104, fuki[MyFormBase.StatusX]);
+					DrawHuman(g, 114, 128, who[MyFormBase.StatusX], kind[MyFormBase.StatusX], 6 + MyFormBase.WalkAnime[MyFormBase.KeyAnimeT / 6 % 4]);
 				}
 				g.SetColor(60, 100, 200);
 				g.DrawString(Language.TranslateText("ハイスコア", true), 50, 184);
@@ -87,7 +85,7 @@ namespace form
 							g.DrawString(MyFormBase.KirokuName[0], 120, 114, 2);
 						}
 						g.SetColor(200, 100, 60);
-						g.DrawString(MyFormBase.LT("<0>人", MyFormBase.Unit((long)MyFormBase.KirokuSuzi[0], true)), 180, 138, 4);
+						g.DrawString(MyFormBase.LT("<0>人", MyFormBase.Unit(MyFormBase.KirokuSuzi[0], true)), 180, 138, 4);
 						g.SetColor(60, 100, 200);
 						g.DrawString(Language.TranslateText("ﾊｲｽｺｱ", true), 60, 138);
 					}
@@ -104,7 +102,7 @@ namespace form
 							g.DrawString(MyFormBase.KirokuName[MyFormBase.StatusX], 120, 114, 2);
 						}
 						g.SetColor(200, 100, 60);
-						g.DrawString(MyFormBase.YEN("万", (long)MyFormBase.KirokuSuzi[1], true), 180, 138, 4);
+						g.DrawString(MyFormBase.YEN("万", MyFormBase.KirokuSuzi[1], true), 180, 138, 4);
 						g.SetColor(60, 100, 200);
 						g.DrawString(Language.TranslateText("ﾊｲｽｺｱ", true), 60, 138);
 					}
@@ -261,7 +259,6 @@ namespace form
 			// The one-pixel shift is applied before every position below, including the touch
 			// areas.
 			tx++;
-			int num = 130;
 			int originX = g.GetOriginX();
 			int originY = g.GetOriginY();
 			// Menu items are drawn in screen coordinates; the caller's origin is put back at the
@@ -271,13 +268,11 @@ namespace form
 			// Linear filtering is turned off while the scaled frame images are drawn and restored
 			// before the cursor is drawn.
 			canvas_.SetLinearFilterEnable(false);
-			Font lastFont = g.GetFont();
 			// MenuSubTime rises to 3 and stays there, so the menu opens over three frames.
 			MyFormBase.MenuSubTime++;
 			if (MyFormBase.MenuSubTime > 3) {
 				MyFormBase.MenuSubTime = 3;
 			}
-			int num2 = 3 + T_Menu.Length * 21;
 			for (int i = 0; i < T_Menu.Length; i++) {
 				// The clip grows with MenuSubTime, so on the first frame each item shows only a
 				// third of its width and height.
@@ -421,9 +416,9 @@ namespace form
 				return false;
 			}
 			if (MyFormBase.ModeForm == 1) {
-				// The flag is returned to the caller; false marks the event as consumed here.
-				bool flag = true;
-				int num = 0;
+				// unhandled is returned to the caller; false marks the event as consumed here.
+				bool unhandled = true;
+				int step = 0;
 				switch (component.id) {
 					case 3:
 						Log.Info("タッチ1", null);
@@ -435,9 +430,9 @@ namespace form
 						if (e.type == 1 || e.type == 2) {
 							// The step is the distance from the current tab to the tapped one, so
 							// tapping the current tab changes nothing.
-							num = (component.value & 0xffff) - MyFormBase.FormX;
+							step = (component.value & 0xffff) - MyFormBase.FormX;
 						}
-						flag = false;
+						unhandled = false;
 						break;
 					case 18:
 						if (e.type == 5) {
@@ -446,21 +441,20 @@ namespace form
 							TouchEffect touchEffect = view_.AddEffect(0, component.paintX, component.paintY, (component.value == 16) ? 2 : 3, component);
 							if (component.value == 16) {
 								touchEffect.vx_ = -10f;
-								num = -1;
+								step = -1;
 							}
 							else {
 								touchEffect.vx_ = 10f;
-								num = 1;
+								step = 1;
 							}
-							flag = false;
+							unhandled = false;
 						}
 						break;
 				}
-				if (num != 0) {
-					int formX = MyFormBase.FormX;
+				if (step != 0) {
 					// Adding 3 before the modulo keeps the result in 0..2 when stepping left from
 					// 0 to 2.
-					MyFormBase.FormX = (MyFormBase.FormX + num + 3) % 3;
+					MyFormBase.FormX = (MyFormBase.FormX + step + 3) % 3;
 					// Changing page clears the selection, scroll and page index so no stale row
 					// from the old page stays selected.
 					MyFormBase.StatusX = 0;
@@ -469,17 +463,16 @@ namespace form
 					scrollValue_ = 0;
 					select_ = 0;
 					// 327680 is 0x50000, so this finds the tab for the new page and marks it.
-					TouchComponent component2 = view_.GetComponent(3, 327680 | MyFormBase.FormX);
-					if (component2 != null) {
-						TouchEffect touchEffect2 = view_.AddEffect(1, component2.paintX, component2.paintY, -1, component2);
+					TouchComponent tab = view_.GetComponent(3, 327680 | MyFormBase.FormX);
+					if (tab != null) {
+						view_.AddEffect(1, tab.paintX, tab.paintY, -1, tab);
 					}
 				}
-				return flag;
+				return unhandled;
 			}
 			if (MyFormBase.ModeForm == 48) {
-				bool flag2 = true;
-				int id = component.id;
-				if (id == 1) {
+				bool unhandled = true;
+				if (component.id == 1) {
 					if (e.type == 0) {
 						if (component.value == 16) {
 							MyFormBase.FormX--;
@@ -491,7 +484,7 @@ namespace form
 							if (Cfg.PRINT) {
 								Log.Info("LEFT", null);
 							}
-							flag2 = false;
+							unhandled = false;
 						}
 						else if (component.value == 18) {
 							MyFormBase.FormX++;
@@ -501,27 +494,26 @@ namespace form
 							if (Cfg.PRINT) {
 								Log.Info("RIGHT", null);
 							}
-							flag2 = false;
+							unhandled = false;
 						}
 						// Every press on component 1 is consumed in this mode, even when the value
 						// is neither arrow.
 						return false;
 					}
 					if (e.type == 1) {
-						flag2 = false;
+						unhandled = false;
 						return false;
 					}
 					if (e.type == 5) {
-						flag2 = false;
+						unhandled = false;
 						return false;
 					}
 				}
-				return flag2;
+				return unhandled;
 			}
 			if (MyFormBase.ModeForm == 56) {
-				bool flag3 = true;
-				int id = component.id;
-				if (id == 1) {
+				bool unhandled = true;
+				if (component.id == 1) {
 					if (e.type == 0) {
 						if (component.value == 16) {
 							MyFormBase.FormX--;
@@ -546,36 +538,32 @@ namespace form
 							else if (MyFormBase.FormX > (MyFormBase.DDHeroBodyMax - 1) / 18) {
 								MyFormBase.FormX = 0;
 							}
-							flag3 = false;
+							unhandled = false;
 						}
-						// In this mode only the right arrow clears the flag, but the press is
+						// In this mode only the right arrow clears unhandled, but the press is
 						// still consumed either way.
 						return false;
 					}
 					if (e.type == 1) {
-						flag3 = false;
+						unhandled = false;
 						return false;
 					}
 					if (e.type == 5) {
-						flag3 = false;
+						unhandled = false;
 						return false;
 					}
 				}
-				return flag3;
+				return unhandled;
 			}
 
 			return true;
 		}
 
 		public void OnTouchCamera(int type, int v, TouchEvent e) {
-			TouchComponent component = e.component;
-			int[] array = null;
 			// The offsets re-centre the touch on a 240-wide logical screen: with a game width of
 			// 480, x 240 maps to 120.
-			int num = e.x - view_.GetGameWidth() / 2 + 120;
-			int num2 = e.y - view_.GetGameHeight() / 2 + 120;
-			int x = e.x;
-			int y = e.y;
+			int logicalX = e.x - view_.GetGameWidth() / 2 + 120;
+			int logicalY = e.y - view_.GetGameHeight() / 2 + 120;
 			float dx = e.dx;
 			float dy = e.dy;
 			switch (type) {
@@ -590,7 +578,7 @@ namespace form
 					break;
 				case 8:
 					if (Cfg.PRINT) {
-						Log.Info("TYPE_GRID_DRAG " + num + "," + num2 + " " + dx + "," + dy, null);
+						Log.Info("TYPE_GRID_DRAG " + logicalX + "," + logicalY + " " + dx + "," + dy, null);
 					}
 					if (this.touchBuildDrag_) {
 						// Moves under two pixels on both axes count as jitter, so the touch can
@@ -602,7 +590,7 @@ namespace form
 					break;
 				case 5:
 					if (Cfg.PRINT) {
-						Log.Info("TYPE_CLICK " + num + "," + num2 + " " + this.touchCameraPoint_.Size() + " dx=" + dx + "," + dy, null);
+						Log.Info("TYPE_CLICK " + logicalX + "," + logicalY + " " + this.touchCameraPoint_.Size() + " dx=" + dx + "," + dy, null);
 					}
 					// A click fires the key only when no real drag started during this touch.
 					if (this.TDragStart == 0) {
@@ -615,7 +603,7 @@ namespace form
 					break;
 				case 1:
 					if (Cfg.PRINT) {
-						Log.Info("TYPE_UP " + num + "," + num2 + "    " + this.touchCameraPoint_.Size() + "  dx=" + dx + "," + dy, null);
+						Log.Info("TYPE_UP " + logicalX + "," + logicalY + "    " + this.touchCameraPoint_.Size() + "  dx=" + dx + "," + dy, null);
 					}
 					// Lifting the finger ends the build drag so the next press starts clean.
 					this.touchBuildDrag_ = false;
@@ -623,7 +611,7 @@ namespace form
 					break;
 				case 12:
 					if (Cfg.PRINT) {
-						Log.Info("TYPE_PINCH " + num + "," + num2, null);
+						Log.Info("TYPE_PINCH " + logicalX + "," + logicalY, null);
 					}
 					break;
 			}
